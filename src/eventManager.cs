@@ -70,6 +70,7 @@ public class eventManager : MonoBehaviour {
 				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
 				obj.GetComponent<UIDialog>().init("OKONLY",eventdata.title[gameManager.language],eventdata.comment1[gameManager.language],null,string.Empty,string.Empty,null);
 			}
+			gameManager.mainManager.GetComponent<dungeonManager>().isturn = false;
 		}
 		if(eventdata.category=="KEYMOVE"){
 			bool havekey = false;
@@ -221,12 +222,14 @@ public class eventManager : MonoBehaviour {
 			soundManager.playSE("talk");
 			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
 			obj.GetComponent<UIDialog>().init("YESNO",eventdata.title[gameManager.language],eventdata.comment1[gameManager.language],this.gameObject,"actionsell",string.Empty,null);
+			gameManager.mainManager.GetComponent<dungeonManager>().isturn = false;
 		}
 
 		if(eventdata.category=="CHANGE"){
 			soundManager.playSE("talk");
 			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
 			obj.GetComponent<UIDialog>().init("YESNO",eventdata.title[gameManager.language],eventdata.comment1[gameManager.language],this.gameObject,"actionchange",string.Empty,null);
+			gameManager.mainManager.GetComponent<dungeonManager>().isturn = false;
 		}
 
 		if(eventdata.category=="KEYSWITCH"){
@@ -251,6 +254,7 @@ public class eventManager : MonoBehaviour {
 
 		if(eventdata.category=="SWITCH2"){
 			gameManager.playData.progressEvent(drivingevent.eventid);
+			gameManager.mainManager.GetComponent<dungeonManager>().isturn = false;
 		}
 		
 		if(eventdata.category=="GET"){
@@ -573,6 +577,20 @@ public class eventManager : MonoBehaviour {
 		gameManager.mainManager.GetComponent<dungeonManager>().setDamageFloor();
 		// Sets the event flag to 1 here, not through progressEvent.
 		gameManager.playData.setEventFlag(drivingevent.eventid,1);
+	}
+
+	// SELL: sells the event's needitem1 from the bag for the item's price.
+	void actionsell(){
+		ItemData item = gameManager.playData.bagitemdata.Find(data => data.getItemID() == drivingevent.needitem1);
+		if(item != null){
+			soundManager.playSE("cash");
+			gameManager.playData.gold += item.getPrice();
+			gameManager.playData.deleteItemData(item);
+		}else{
+			soundManager.playSE("error");
+			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+			obj.GetComponent<UIDialog>().init("OKONLY",string.Empty,dataManager.findLocalText("noeventitem1")+dataManager.findItemDB(drivingevent.needitem1).getName()+dataManager.findLocalText("noeventitem2"),null,string.Empty,string.Empty,null);
+		}
 	}
 
 	void actionchange(){

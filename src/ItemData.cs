@@ -1,0 +1,97 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using LitJson;
+
+/// <summary>
+/// An item of item.json, of the bag, the deposit, a shop or a chest. category 0-4 equipment slots
+/// (0 melee weapon, 1 shooting weapon, 2 armour, 3 shield, 4 accessory), 5 recovery, 6 other
+/// (gold, gems, drops), 99 event items.
+/// </summary>
+public class ItemData {
+	public string itemid = "";
+	public string[] name = new string[]{ "", "" };
+	public string[] info = new string[]{ "", "" };
+	public string icon = "";
+	public int category;
+	public int quality;
+	public int price;
+	public int weight;
+	public int shop;	//1 = sold in the shop
+	public int ct;		//武器のクールタイム
+	public int atk;		//武器の攻撃力
+	public int stratk;	//STR/INT/DEX ごとの攻撃力の上乗せ(%)
+	public int intatk;
+	public int dexatk;
+	public int gu;		//防御の各値(%)
+	public int mt;
+	public int av;
+	public int en;
+	public int cn;
+	public string ability = "";	//装備で得られるアビリティとそのレベル
+	public int abilitylv;
+	public int useequip;	//1 = 装備中しか使えない
+	public string useskill = "";
+	public int maxuse = -1;	//使用回数(-1 無制限)
+	public int usenum = -1;
+	public string[] compose = new string[0];	//合成素材
+	public string composeditem = "";
+	public string bagid = "";
+	public List<Modifing> modify = new List<Modifing> ();
+
+	// Both arguments are 1 at every caller: a new item, no bag id, no modification, full uses.
+	public void init (int a, int b) {
+		bagid = string.Empty;
+		modify = new List<Modifing> ();
+		usenum = maxuse;
+	}
+
+	public ItemData clone () {
+		return JsonMapper.ToObject<ItemData> (JsonMapper.ToJson (this));
+	}
+
+	public string getItemID () { return itemid; }
+	public string getBagID () { return bagid; }
+	public string getName () { return name [gameManager.language]; }
+	public string getInfo () { return info [gameManager.language]; }
+	public int getCatgory1 () { return category; }
+	public int getSortNo () { return category; }
+	public int getPrice () { return price; }
+	// Sells for half the price.
+	public int getSell (CharData c) { return price / 2; }
+	public int getWeight () { return weight; }
+	public int getUseNum () { return usenum; }
+	public void setUseNum (int n) { usenum = n; }
+	public string getUseSkill () { return useskill; }
+	public List<Modifing> getModifyAll () { return modify; }
+
+	public Sprite getIcon () {
+		return Resources.Load<Sprite> ("Image/Item/" + icon);
+	}
+
+	public Color getNameColor () {
+		if (category == 0 || category == 1) { return gameManager.color_item1; }
+		if (category == 2 || category == 3) { return gameManager.color_item3; }
+		if (category == 4) { return gameManager.color_item5; }
+		if (category == 5) { return gameManager.color_item6; }
+		return gameManager.color_item7;
+	}
+
+	// Attack with this weapon: atk plus each stat times its percent, plus each modification's level.
+	public int getAtkEquip (CharData c) {
+		int result = atk + (c.getStr () * stratk + c.getInt () * intatk + c.getDex () * dexatk) / 100;
+		for (int i = 0; i < modify.Count; i++) {
+			result += modify [i].level;
+		}
+		return result;
+	}
+	// The percents are the item's own; the wearer does not change them.
+	public int getStrAtk (CharData c) { return stratk; }
+	public int getIntAtk (CharData c) { return intatk; }
+	public int getDexAtk (CharData c) { return dexatk; }
+	public int getGu (CharData c) { return gu; }
+	public int getMt (CharData c) { return mt; }
+	public int getAv (CharData c) { return av; }
+	public int getEn (CharData c) { return en; }
+	public int getCn (CharData c) { return cn; }
+}

@@ -1,0 +1,5 @@
+// Stands in for UnityEngine.Advertisements.ShowResult.
+namespace UnityEngine.Advertisements
+{
+	public enum ShowResult { Failed, Skipped, Finished }
+}

@@ -1,0 +1,18 @@
+// Stands in for UnityEngine's SerializeField and Header attributes.
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Field)]
+	public class SerializeField : Attribute
+	{
+	}
+
+	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+	public class HeaderAttribute : Attribute
+	{
+		public readonly string header;
+
+		public HeaderAttribute(string header) { this.header = header; }
+	}
+}

@@ -1,0 +1,7 @@
+// Stands in for UnityEngine.Sprite: a picture under Resources (nothing is drawn).
+namespace UnityEngine
+{
+	public class Sprite : Object
+	{
+	}
+}
