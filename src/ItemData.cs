@@ -39,9 +39,10 @@ public class ItemData {
 	public string bagid = "";
 	public List<Modifing> modify = new List<Modifing> ();
 
-	// Both arguments are 1 at every caller: a new item, no bag id, no modification, full uses.
+	// Both arguments are 1 at every caller: a new item with a new bag id (the callers put some
+	// straight into the bag or the deposit; "0" before a game is loaded), no modification, full uses.
 	public void init (int a, int b) {
-		bagid = string.Empty;
+		bagid = gameManager.playData == null ? "0" : gameManager.playData.getNewBagID ();
 		modify = new List<Modifing> ();
 		usenum = maxuse;
 	}

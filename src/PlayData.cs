@@ -81,13 +81,18 @@ public class PlayData {
 		return gameManager.maxbag;
 	}
 
-	// Stores a copy under a new bag id (one above the highest in the bag and the deposit).
-	public string addBagItemData (ItemData item) {
+	// One above the highest bag id in the bag and the deposit.
+	public string getNewBagID () {
 		int max = 0;
-		foreach (ItemData data in bagitemdata) { max = System.Math.Max (max, int.Parse (data.bagid)); }
-		foreach (ItemData data in deposititemdata) { max = System.Math.Max (max, int.Parse (data.bagid)); }
+		foreach (ItemData data in bagitemdata) { max = Math.Max (max, int.Parse (data.bagid)); }
+		foreach (ItemData data in deposititemdata) { max = Math.Max (max, int.Parse (data.bagid)); }
+		return string.Empty + (max + 1);
+	}
+
+	// Stores a copy under a new bag id.
+	public string addBagItemData (ItemData item) {
 		ItemData add = item.clone ();
-		add.bagid = string.Empty + (max + 1);
+		add.bagid = getNewBagID ();
 		bagitemdata.Add (add);
 		return add.bagid;
 	}

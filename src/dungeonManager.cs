@@ -27,6 +27,7 @@ public class dungeonManager : MonoBehaviour {
 	JsonData map;
 	List<EventData> mapevent;
 	List<string> onceevent;
+	EventData peddler;
 	bool isdamagefloor;
 	bool iscleared;
 
@@ -79,6 +80,9 @@ public class dungeonManager : MonoBehaviour {
 			if(list[i].ContainsKey("once")){
 				onceevent.Add(e.eventid);
 			}
+			if(list[i].ContainsKey("items") && pd.peddleritemdata.Count == 0){
+				pd.peddleritemdata = items(list[i]["items"]);
+			}
 			if(!isDone(e.eventid)){
 				mapevent.Add(e);
 				if(e.obj != string.Empty){
@@ -86,10 +90,20 @@ public class dungeonManager : MonoBehaviour {
 				}
 			}
 		}
+		// A dungeon's peddler stays until the visit ends (UITalk clears peddlerevent).
+		peddler = pd.peddlerevent;
+		if(peddler != null){
+			mapevent.Add(peddler);
+			CharData c = dataManager.findCharDB("Talker0");
+			c.init(peddler.x,peddler.y,4,1);
+			c.setType("TALKER");
+			instanceCharObj(c);
+			c.getLink3DObj().name = peddler.cameraobj;
+		}
 		// Other named objects (fake walls, pits, gates); "once" leaves one out after its event.
 		list = get("objects");
 		for(int i=0;i<list.Count;i++){
-			if(!list[i].ContainsKey("once") || gameManager.playData.getEventFlag(null,(string)list[i]["once"]) == 0){
+			if(!list[i].ContainsKey("once") || pd.getEventFlag(null,(string)list[i]["once"]) == 0){
 				putObj((string)list[i]["obj"],(string)list[i]["name"],(int)list[i]["x"],(int)list[i]["y"]);
 			}
 		}
@@ -126,6 +140,14 @@ public class dungeonManager : MonoBehaviour {
 			c.setType("ENEMY");
 			pd.activechardata.Add(c);
 		}
+		// A peddler turns up now and then (always with the peddlingencount switch).
+		pd.peddlerevent = null;
+		if(map.ContainsKey("peddler") && (gameManager.peddlingencount || Random.Range(0,10) == 0)){
+			pd.peddlerevent = dataManager.findEventDB("PEDDLER0");
+			pd.peddlerevent.x = (int)map["peddler"]["x"];
+			pd.peddlerevent.y = (int)map["peddler"]["y"];
+			pd.peddleritemdata = items(map["peddler"]["items"]);
+		}
 		// The last chest slot is kept for the boss chest.
 		list = get("chests");
 		pd.chestdata = new ChestData[list.Count+1];
@@ -138,11 +160,7 @@ public class dungeonManager : MonoBehaviour {
 			chest.y = (int)list[i]["y"];
 			chest.locklevel = gameManager.locklevel != -1 ? gameManager.locklevel : (int)list[i]["lock"];
 			chest.trap = string.IsNullOrEmpty(gameManager.trap) ? (string)list[i]["trap"] : gameManager.trap;
-			for(int j=0;j<list[i]["items"].Count;j++){
-				ItemData item = dataManager.findItemDB((string)list[i]["items"][j]);
-				item.init(1,1);
-				chest.itemdata.Add(item);
-			}
+			chest.itemdata = items(list[i]["items"]);
 			pd.chestdata[i] = chest;
 			pd.chestevent[i] = dataManager.findEventDB(list[i].ContainsKey("movie") || gameManager.moviechest ? "CHESTMOVIE" : "CHESTRANDOM");
 			pd.chestevent[i].chestno = i;
@@ -157,6 +175,15 @@ public class dungeonManager : MonoBehaviour {
 			item.init(1,1);
 			pd.matrixItemObj[(int)list[i]["x"]][(int)list[i]["y"]] = item;
 		}
+	}
+
+	List<ItemData> items(JsonData ids){
+		List<ItemData> list = new List<ItemData>();
+		for(int i=0;i<ids.Count;i++){
+			list.Add(dataManager.findItemDB((string)ids[i]));
+			list[i].init(1,1);
+		}
+		return list;
 	}
 
 	JsonData get(string key){
@@ -271,7 +298,7 @@ public class dungeonManager : MonoBehaviour {
 		if(cell(x,y) == ' '){
 			return null;
 		}
-		List<EventData> list = mapevent.FindAll(e => e.x == x && e.y == y && !isDone(e.eventid));
+		List<EventData> list = mapevent.FindAll(e => e.x == x && e.y == y && !isDone(e.eventid) && (e != peddler || pd.peddlerevent != null));
 		for(int i=0;i<pd.chestevent.Length;i++){
 			if(pd.chestevent[i] != null && pd.chestdata[i] != null && pd.chestdata[i].x == x && pd.chestdata[i].y == y){
 				list.Add(pd.chestevent[i]);

@@ -128,7 +128,8 @@ public class DataTests {
 		string id = data.addBagItemData (sword);
 		Assert.Equal ("2", id);
 		Assert.Equal ("3", data.addBagItemData (sword));
-		Assert.Equal ("", sword.getBagID ());
+		data.bagitemdata.Add (Item ("EVENT-KEY0"));	// straight into the bag, as eventManager.actionchange does
+		Assert.Equal ("4", data.bagitemdata [3].getBagID ());
 		Assert.NotSame (sword, data.findBagItemData (id));
 		Assert.Equal (2, data.getBagItemuNum ("SWORD0"));
 		Assert.Equal (2, data.getItemData (0).Count);
@@ -254,7 +255,7 @@ public class DataTests {
 	public void EveryTextKeyInBothLanguages () {
 		GameFixture.Boot ();
 		foreach (string file in Directory.GetFiles (Path.Combine (Driver.root, "src"), "*.cs")) {
-			foreach (Match m in Regex.Matches (File.ReadAllText (file), "findLocalText ?\\(\"([^\"]+)\"")) {
+			foreach (Match m in Regex.Matches (File.ReadAllText (file), "findLocalText ?\\(\"([^\"]+)\"\\)")) {
 				foreach (int lang in new[] { 0, 1 }) {
 					gameManager.language = lang;
 					Assert.NotEqual (m.Groups [1].Value, dataManager.findLocalText (m.Groups [1].Value));

@@ -18,4 +18,15 @@ public static class GameFixture {
 		Driver.Wait (6);
 		Driver.cellSize = gameManager.block_size;
 	}
+
+	// Boot, New game, the story's Next and a tap on the tutorial: ends in Town1 with UIPlayer.
+	public static void NewGame (string prefsFile = null) {
+		Boot (prefsFile);
+		Driver.Click ("UITitle/buttonobj/buttonNewgame");
+		Driver.Wait (3);
+		Driver.Click ("UIStory/Next");
+		Driver.Wait (2);
+		Driver.Tap ();
+		Driver.Wait (1);
+	}
 }
