@@ -14,6 +14,7 @@ public class DungeonTests {
 	// A new game put straight into an area: the hero at (x, y) facing direct, the area built afresh.
 	static void Enter (string dungeon, int x, int y, int direct, params string[] bag) {
 		GameFixture.Boot ();
+		Random.InitState (4);
 		gameManager.playData = new PlayData ();
 		pd.init ();
 		pd.progressEvent ("TUTORIAL");
@@ -102,7 +103,6 @@ public class DungeonTests {
 		Press ("Move/Up");
 		Driver.Click (P + "Action/Chara");
 		Driver.Wait (1);
-
 		Driver.Click ("UIStatus(Clone)/Back");
 		Driver.Wait (1);
 		GameFixture.Boot (prefs);
@@ -426,6 +426,8 @@ public class DungeonTests {
 		Assert.Equal ("(21,18) 2", Cell ("Hero"));
 		Meet ("Dungeon1-1", 9, 18, 7);
 		Assert.Equal (1, pd.getEventFlag (null, "SWITCH1"));
+		Press ("Move/Down");
+		Assert.Equal ("(9,18) 4", Cell ("Hero"));
 		Enter ("Dungeon1-1", 15, 11, 0);
 		hero.setHp (50);
 		Press ("Move/Up");

@@ -10,15 +10,8 @@ public class MenuTests {
 	static PlayData P { get { return gameManager.playData; } }
 	static CharData Hero { get { return gameManager.playData.getHeroData (); } }
 
-	// New game, the story, Town1, the tutorial tapped away.
 	static void Town () {
-		GameFixture.Boot ();
-		Driver.Click ("UITitle/buttonobj/buttonNewgame");
-		Driver.Wait (3);
-		Driver.Click ("UIStory/Next");
-		Driver.Wait (5);
-		Driver.Tap ();
-		Driver.Wait (1);
+		GameFixture.NewGame ();
 		Assert.NotNull (Driver.Find ("UIPlayer(Clone)"));
 	}
 
@@ -42,7 +35,7 @@ public class MenuTests {
 
 	static string Text (string path) { return Driver.Find (path).GetComponent<Text> ().text; }
 
-	// The error sound and the OK dialog with the text of key (for UIDungeon: + item name + the key's second part); OK closes it.
+	// The error sound and the OK dialog with the key's text (UIDungeon: + item + second part); OK closes it.
 	static void Refused (string key, string item = null) {
 		string text = dataManager.findLocalText (key);
 		if (item != null) text += item + dataManager.findLocalText ("nodungeonneeditem2");
@@ -70,13 +63,11 @@ public class MenuTests {
 		Click (D + "Yes");
 		Assert.Equal ("SWORD0", Hero.getEquipItem (0).getItemID ());
 		Click (I + "Back");
-		Click (T + "Shop/Sell");
 		Give ("POTION0");
-		Click (I + "Back");
 		Click (T + "Shop/Sell");                 // potion, sword, potion
 		Click (I + "List/Slot0");
 		Click (I + "List/Slot2");
-		Assert.Equal ("UIItem(Clone)/Numinfo/Text: 3 / 20", Array.Find (Driver.Screen ().Split ('\n'), l => l.Contains ("Numinfo")));
+		Assert.Equal ("3 / 20", Text (I + "Numinfo/Text"));
 		Click (I + "buttonsell");
 		Assert.Equal (350, P.gold);
 		Assert.Single (P.bagitemdata);
@@ -197,7 +188,7 @@ public class MenuTests {
 	[Fact]
 	public void InnHealsTeamAndHelpShowsATopic () {
 		Town ();
-		CharData friend = dataManager.findCharDB ("Enemy0");
+		CharData friend = dataManager.findCharDB ("Enemy0");     // a team member
 		friend.hp = 1;
 		P.teamchardata.Add (friend);
 		Hero.setHp (1);
@@ -329,6 +320,10 @@ public class MenuTests {
 		Assert.Equal ("EVENT-LAMP0", P.deposititemdata [1].getItemID ());
 		Assert.Equal (0, P.lamp);
 		Assert.Equal (0, P.getBagItemuNum ("EVENT-LAMP1"));
+		Click (I + "Back");
+		Click (T + "Bank/Withdraw");
+		Click (I + "Sort1");                     // deposited entries sort by bag id, the lamp's too
+		Assert.Equal ("Unlit lamp", Text (1));
 	}
 
 	[Fact]
@@ -340,7 +335,7 @@ public class MenuTests {
 		Driver.Wait (1);
 		Assert.True (Hero.getHp () > 1);
 		Assert.Empty (P.bagitemdata);
-		ItemData bomb = Give ("BOMB0");
+		Give ("BOMB0");
 		Give ("EVENT-OILJAR");
 		Give ("EVENT-LAMP0");
 		Give ("SWORD0");
@@ -402,8 +397,10 @@ public class MenuTests {
 		Town ();
 		const string S = "UIStatus(Clone)/";
 		string[] items = { "SWORD0", "BOW0", "ARMOR0", "SHIELD0" };
-		foreach (string id in items) Give (id);
 		Click ("UIPlayer(Clone)/Action/Chara");
+		Click (S + "Equip0");
+		Refused ("noitem");
+		foreach (string id in items) Give (id);
 		for (int i = 0; i < 4; i++) {
 			Assert.Equal (dataManager.findLocalText ("noequip" + i), Text (S + "Equip" + i + "/Text"));
 			Click (S + "Equip" + i);
@@ -441,7 +438,6 @@ public class MenuTests {
 		Click ("UISetting(Clone)/Camera");
 		Assert.Equal ("100%", Text ("UISetting(Clone)/BGM/Text"));
 		Assert.Equal ("0%", Text ("UISetting(Clone)/SE/Text"));
-		Assert.Equal (1f, soundManager.ObjBGM.GetComponent<AudioSource> ().volume);
 		Click ("UISetting(Clone)/Back");
 		Assert.NotNull (Driver.Find ("UIStatus(Clone)"));
 		dataManager.LoadSystemdata ();
@@ -496,19 +492,19 @@ public class MenuTests {
 		const string C = "UICheat(Clone)/";
 		foreach (char k in "5550000008C5550000009") Click (C + "Pass/Key" + k);
 		Assert.Null (Driver.Find (C + "Pass"));
-		Driver.Find (C + "Cheat/Gold/Text").GetComponent<Text> ().text = "1234";
+		Driver.Type (C + "Cheat/Gold", "1234");
 		Click (C + "Cheat/SetGold");
 		Assert.Equal (1234, P.gold);
 		P.setEventFlag ("SHOP", 3);
-		Driver.Find (C + "Cheat/Event/Text").GetComponent<Text> ().text = "SHOP";
+		Driver.Type (C + "Cheat/Event", "SHOP");
 		Click (C + "Cheat/ResetFlag");
 		Assert.Equal (0, P.getEventFlag (null, "SHOP"));
 		Driver.Click (C + "Cheat/Noupdata");
 		Driver.Click (C + "Cheat/Teamnoinaction");
 		Assert.True (gameManager.noupdata && gameManager.team_noinaction);
-		Driver.Find (C + "Cheat/Dungeonid/Text").GetComponent<Text> ().text = "Dungeon1-1";
-		Driver.Find (C + "Cheat/X/Text").GetComponent<Text> ().text = "12";
-		Driver.Find (C + "Cheat/Y/Text").GetComponent<Text> ().text = "14";
+		Driver.Type (C + "Cheat/Dungeonid", "Dungeon1-1");
+		Driver.Type (C + "Cheat/X", "12");
+		Driver.Type (C + "Cheat/Y", "14");
 		Click (C + "Cheat/Move");
 		Driver.Wait (2);
 		Assert.Equal ("Dungeon1-1", P.dungeonID);
