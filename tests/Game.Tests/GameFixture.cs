@@ -11,9 +11,10 @@ public static class GameFixture {
 		return Path.Combine (Directory.CreateTempSubdirectory ("game").FullName, "prefs.json");
 	}
 
-	// A fresh save unless one is given; ends on the title screen.
+	// A fresh save unless one is given, and the same random draws each run; ends on the title screen.
 	public static void Boot (string prefsFile = null) {
 		Driver.Reset (prefsFile ?? NewPrefs ());
+		Random.InitState (1);
 		Driver.LoadScene ("Boot");
 		Driver.Wait (6);
 		Driver.cellSize = gameManager.block_size;
