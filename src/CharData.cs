@@ -85,7 +85,6 @@ public class CharData {
 
 	public string getID () { return id; }
 	public string getName () { return name [gameManager.language]; }
-	public string getType () { return type; }
 	public void setType (string type) { this.type = type; }
 	public int getTeamNo () {
 		if (type == "HERO" || type == "FRIEND") { return 1; }

@@ -70,27 +70,30 @@ public class ItemData {
 		return Resources.Load<Sprite> ("Image/Item/" + icon);
 	}
 
+	// Categories 0-5 take COLOR_ITEM1-6 (melee, shooting, armour, shield, accessory, recovery); the rest COLOR_ITEM7.
 	public Color getNameColor () {
-		if (category == 0 || category == 1) { return gameManager.color_item1; }
-		if (category == 2 || category == 3) { return gameManager.color_item3; }
-		if (category == 4) { return gameManager.color_item5; }
-		if (category == 5) { return gameManager.color_item6; }
-		return gameManager.color_item7;
+		Color[] colors = { gameManager.color_item1, gameManager.color_item2, gameManager.color_item3, gameManager.color_item4, gameManager.color_item5, gameManager.color_item6 };
+		return category < colors.Length ? colors [category] : gameManager.color_item7;
 	}
 
-	// Attack with this weapon: atk plus each stat times its percent, plus each modification's level.
-	public int getAtkEquip (CharData c) {
-		int result = atk + (c.getStr () * stratk + c.getInt () * intatk + c.getDex () * dexatk) / 100;
+	// The modifications' levels add to a weapon's attack and to the guard of what is worn.
+	int getModifyLevel () {
+		int result = 0;
 		for (int i = 0; i < modify.Count; i++) {
 			result += modify [i].level;
 		}
 		return result;
 	}
+
+	// Attack with this weapon: atk plus each stat times its percent, plus the modifications.
+	public int getAtkEquip (CharData c) {
+		return atk + (c.getStr () * stratk + c.getInt () * intatk + c.getDex () * dexatk) / 100 + getModifyLevel ();
+	}
 	// The percents are the item's own; the wearer does not change them.
 	public int getStrAtk (CharData c) { return stratk; }
 	public int getIntAtk (CharData c) { return intatk; }
 	public int getDexAtk (CharData c) { return dexatk; }
-	public int getGu (CharData c) { return gu; }
+	public int getGu (CharData c) { return category < 2 ? gu : gu + getModifyLevel (); }
 	public int getMt (CharData c) { return mt; }
 	public int getAv (CharData c) { return av; }
 	public int getEn (CharData c) { return en; }

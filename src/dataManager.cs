@@ -67,17 +67,12 @@ public static class dataManager {
 		PlayerPrefs.Save ();
 	}
 
-	// null without a save. The hero in activechardata is the same object as getHeroData().
+	// null without a save.
 	public static PlayData LoadPlaydata () {
 		if (!PlayerPrefs.HasKey ("playdata0") || PlayerPrefs.GetString ("playdata0") == string.Empty) {
 			return null;
 		}
-		PlayData data = JsonMapper.ToObject<PlayData> (PlayerPrefs.GetString ("playdata0"));
-		int index = data.activechardata.FindIndex (c => c.id == data.hero.id);
-		if (index > -1) {
-			data.activechardata [index] = data.hero;
-		}
-		return data;
+		return JsonMapper.ToObject<PlayData> (PlayerPrefs.GetString ("playdata0"));
 	}
 
 	public static void SavePlaydata () {

@@ -595,7 +595,7 @@ public class DungeonTests {
 			Press ("Move/Wait");
 			string screen = Driver.Screen ();
 			Assert.Contains ("play Gameover", Driver.Log);
-			Assert.Contains ("UIGameover(Clone)/Text: You have fallen..." + (ad ? "Back to town." : ""), screen);
+			Assert.Contains ("UIGameover(Clone)/Text: You have fallen..." + (ad ? "\nWatch a video to keep your bag." : ""), screen);
 			Assert.DoesNotContain ("[button]", screen);
 			Assert.DoesNotContain (P, screen);
 			Driver.Wait (2);
