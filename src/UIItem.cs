@@ -330,13 +330,16 @@ public class UIItem : MonoBehaviour {
 
 	private void showList(){
 
+		for(int i = 0; i < slotobj.Count; i ++){
+			slotobj[i].SetActive(i < itemdata.Count);
+		}
 		//List表示
 		for(int i = 0; i < itemdata.Count; i ++){
 			GameObject work;
 			// Slot objects are reused by index. When the list is longer than the existing slots,
 			// slotobj[0] is cloned, named "Slot" + index so touchSlot can parse the index back,
-			// and parented beside the original. Slots are never destroyed, so extra old slots keep
-			// their last content.
+			// and parented beside the original. Slots are never destroyed; those past the list
+			// are hidden above.
 			if(slotobj.Count > i){
 				work = slotobj[i];
 			} else {

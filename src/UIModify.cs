@@ -86,7 +86,6 @@ public class UIModify : MonoBehaviour{
 			item.getModifyAll().Add(modifing);
 		}
 		modifing.level ++;
-		gameManager.mainManager.GetComponent<dungeonManager>().showHeroStatus();
 		showList();
 	}
 

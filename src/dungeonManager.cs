@@ -27,7 +27,6 @@ public class dungeonManager : MonoBehaviour {
 	JsonData map;
 	List<EventData> mapevent;
 	List<string> onceevent;
-	EventData peddler;
 	bool isdamagefloor;
 	bool iscleared;
 
@@ -90,8 +89,9 @@ public class dungeonManager : MonoBehaviour {
 				}
 			}
 		}
-		// A dungeon's peddler stays until the visit ends (UITalk clears peddlerevent).
-		peddler = pd.peddlerevent;
+		// A dungeon's peddler stays until the visit ends: UITalk clears peddlerevent and the goods,
+		// and a peddler with no goods (town's too) has gone (getMapEvent).
+		EventData peddler = pd.peddlerevent;
 		if(peddler != null){
 			mapevent.Add(peddler);
 			CharData c = dataManager.findCharDB("Talker0");
@@ -140,9 +140,9 @@ public class dungeonManager : MonoBehaviour {
 			c.setType("ENEMY");
 			pd.activechardata.Add(c);
 		}
-		// A peddler turns up now and then (always with the peddlingencount switch).
+		// A peddler turns up now and then (always with the peddlingencount or peddler switch).
 		pd.peddlerevent = null;
-		if(map.ContainsKey("peddler") && (gameManager.peddlingencount || Random.Range(0,10) == 0)){
+		if(map.ContainsKey("peddler") && (gameManager.peddlingencount || gameManager.peddler || Random.Range(0,10) == 0)){
 			pd.peddlerevent = dataManager.findEventDB("PEDDLER0");
 			pd.peddlerevent.x = (int)map["peddler"]["x"];
 			pd.peddlerevent.y = (int)map["peddler"]["y"];
@@ -233,6 +233,7 @@ public class dungeonManager : MonoBehaviour {
 		status.transform.Find("SP").GetComponent<Text>().text = "SP " + hero.getSp() + "/" + hero.getMaxSp();
 		status.transform.Find("Food").GetComponent<Text>().text = "Food " + gameManager.playData.food;
 		status.transform.Find("Gold").GetComponent<Text>().text = gameManager.playData.gold + " G";
+		status.transform.parent.GetComponent<UIPlayer>().showButtonCT();
 	}
 
 	public void setcomment(string key){
@@ -298,7 +299,7 @@ public class dungeonManager : MonoBehaviour {
 		if(cell(x,y) == ' '){
 			return null;
 		}
-		List<EventData> list = mapevent.FindAll(e => e.x == x && e.y == y && !isDone(e.eventid) && (e != peddler || pd.peddlerevent != null));
+		List<EventData> list = mapevent.FindAll(e => e.x == x && e.y == y && !isDone(e.eventid) && (e.category != "PEDDLER0" || pd.peddleritemdata.Count > 0));
 		for(int i=0;i<pd.chestevent.Length;i++){
 			if(pd.chestevent[i] != null && pd.chestdata[i] != null && pd.chestdata[i].x == x && pd.chestdata[i].y == y){
 				list.Add(pd.chestevent[i]);
@@ -378,7 +379,6 @@ public class dungeonManager : MonoBehaviour {
 			gameover();
 			yield break;
 		}
-		showHeroStatus();
 		// Waits while UIClear is shown; the last dungeon's clear is the ending.
 		while(killedcharnum > 0){
 			yield return null;
@@ -548,7 +548,6 @@ public class dungeonManager : MonoBehaviour {
 			}
 			trapeffect = null;
 		}
-		showHeroStatus();
 		isturn = false;
 	}
 }

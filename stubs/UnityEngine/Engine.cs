@@ -66,17 +66,17 @@ namespace UnityEngine
 		}
 
 		// Awake on the object and its children once they are active in the scene.
-		internal static void Awaken(GameObject g, MonoBehaviour only = null)
+		internal static void Awaken(GameObject g)
 		{
 			if (g.asset || g.destroyed || !g.activeInHierarchy) return;
 			foreach (Component c in g.components.ToArray())
 			{
-				if (!(c is MonoBehaviour mb) || mb.awoken || (only != null && !ReferenceEquals(mb, only))) continue;
+				if (!(c is MonoBehaviour mb) || mb.awoken) continue;
 				mb.awoken = true;
 				MethodInfo m = Method(mb.GetType(), "Awake");
 				if (m != null) Run(m, mb, null);
 			}
-			if (only == null) foreach (Transform t in g.transform.children.ToArray()) Awaken(t.gameObject);
+			foreach (Transform t in g.transform.children.ToArray()) Awaken(t.gameObject);
 		}
 
 		internal static void Frame()
@@ -90,7 +90,7 @@ namespace UnityEngine
 				if (mb.started || !mb.awoken || !Live(mb)) continue;
 				mb.started = true;
 				MethodInfo m = Method(mb.GetType(), "Start");
-				if (m != null && Run(m, mb, null) is IEnumerator e) mb.StartCoroutine(e);
+				if (m != null) Run(m, mb, null);
 			}
 			foreach (MonoBehaviour mb in list)
 			{
@@ -100,9 +100,8 @@ namespace UnityEngine
 			}
 			foreach (Coroutine co in coroutines.ToArray())
 			{
-				if (co.done || co.owner.destroyed || co.owner.go.destroyed) { co.done = true; coroutines.Remove(co); continue; }
-				if (co.Ready()) co.Advance();
-				if (co.done) coroutines.Remove(co);
+				if (!co.done && !co.owner.destroyed && co.Ready()) co.Advance();
+				if (co.done || co.owner.destroyed) coroutines.Remove(co);
 			}
 			while (destroyQueue.Count > 0)
 			{

@@ -19,12 +19,9 @@ namespace UnityEngine
 			rect.go = this;
 			components.Add(rect);
 		}
-		// Like Unity, a new object is placed in the scene as a root.
-		public GameObject(string name) : this(name, false) { Engine.roots.Add(this); }
 
 		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return rect; } }
-		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (rect.parentT == null || rect.parentT.gameObject.activeInHierarchy); } }
 
 		public void SetActive(bool value)
@@ -46,13 +43,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public T AddComponent<T>() where T : Component
-		{
-			T c = (T)Engine.NewComponent(this, typeof(T));
-			if (c is MonoBehaviour mb) Engine.Awaken(this, mb);
-			return c;
-		}
-
 		// Calls the method (private too, no arguments) on every MonoBehaviour; an IEnumerator one runs as a coroutine.
 		public void SendMessage(string methodName)
 		{
@@ -70,7 +60,6 @@ namespace UnityEngine
 		// Active objects only; "A/B" is a child B of an object named A.
 		public static GameObject Find(string name)
 		{
-			name = name.TrimStart('/');
 			int slash = name.IndexOf('/');
 			foreach (GameObject g in Engine.All(true))
 			{

@@ -16,9 +16,7 @@ namespace UnityEngine
 		static bool Dead(Object o) { return (object)o == null || o.destroyed; }
 		public static bool operator ==(Object a, Object b) { return Dead(a) || Dead(b) ? Dead(a) && Dead(b) : ReferenceEquals(a, b); }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return !Dead(o); }
 		public override bool Equals(object o) { return o == null ? destroyed : o is Object x && this == x; }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 	}
 }

@@ -18,12 +18,9 @@ namespace UnityEngine
 			data = json.Trim().Length > 0 ? JsonSerializer.Deserialize<Dictionary<string, string>>(json) : new Dictionary<string, string>();
 		}
 
-		static Dictionary<string, string> Data { get { if (data == null) Open(null); return data; } }
-
-		public static string GetString(string key) { return Data.TryGetValue(key, out string v) ? v : ""; }
-		public static void SetString(string key, string value) { Data[key] = value; Save(); }
-		public static bool HasKey(string key) { return Data.ContainsKey(key); }
-		public static void DeleteKey(string key) { Data.Remove(key); Save(); }
-		public static void Save() { string json = JsonSerializer.Serialize(Data); File.WriteAllText(file, json); }
+		public static string GetString(string key) { return data.TryGetValue(key, out string v) ? v : ""; }
+		public static void SetString(string key, string value) { data[key] = value; Save(); }
+		public static bool HasKey(string key) { return data.ContainsKey(key); }
+		public static void Save() { File.WriteAllText(file, JsonSerializer.Serialize(data)); }
 	}
 }

@@ -70,7 +70,6 @@ namespace UnityEngine
 			for (int i = 0; i < s.Length; i++)
 			{
 				char ch = s[i];
-				if (quote && ch == '\\' && i + 1 < s.Length) { sb.Append(ch).Append(s[++i]); continue; }
 				if (ch == '"') quote = !quote;
 				else if (!quote && (ch == '[' || ch == '(')) depth++;
 				else if (!quote && (ch == ']' || ch == ')')) depth--;
@@ -85,25 +84,13 @@ namespace UnityEngine
 		static Type FindType(string name)
 		{
 			if (types.TryGetValue(name, out Type found)) return found;
-			try { System.Reflection.Assembly.Load("Assembly-CSharp"); } catch (Exception) { }
-			List<System.Reflection.Assembly> asms = new List<System.Reflection.Assembly>(AppDomain.CurrentDomain.GetAssemblies());
-			asms.Sort((a, b) => Rank(a).CompareTo(Rank(b)));
-			foreach (System.Reflection.Assembly a in asms)
-			{
-				Type[] ts;
-				try { ts = a.GetTypes(); } catch (ReflectionTypeLoadException e) { ts = e.Types; }
-				foreach (Type t in ts)
-					if (t != null && (t.Name == name || t.FullName == name) && typeof(Component).IsAssignableFrom(t)) return types[name] = t;
-			}
+			foreach (Assembly a in new[] { Assembly.Load("Assembly-CSharp"), typeof(Object).Assembly })
+				foreach (Type t in a.GetTypes())
+					if (t.Name == name && typeof(Component).IsAssignableFrom(t)) return types[name] = t;
 			return null;
 		}
-		static int Rank(System.Reflection.Assembly a)
-		{
-			string n = a.GetName().Name;
-			return n == "Assembly-CSharp" ? 0 : a == typeof(Object).Assembly ? 1 : 2;
-		}
 
-		// A serialized field (public or [SerializeField], private too), else a settable property (Toggle.isOn, enabled).
+		// A serialized field (public or [SerializeField], private too), else a settable property (enabled, localScale).
 		static void Set(Component c, string field, string value, GameObject root, List<GameObject> roots)
 		{
 			FieldInfo f = Serial.Fields(c.GetType()).Find(x => x.Name == field);
@@ -113,47 +100,30 @@ namespace UnityEngine
 			p.SetValue(c, Convert(value, p.PropertyType, c.go, root, roots));
 		}
 
-		static string Unquote(string v)
-		{
-			if (v.Length < 2 || v[0] != '"') return v;
-			StringBuilder sb = new StringBuilder();
-			for (int i = 1; i < v.Length - 1; i++)
-			{
-				if (v[i] == '\\' && i + 1 < v.Length - 1) { char e = v[++i]; sb.Append(e == 'n' ? '\n' : e == 't' ? '\t' : e); }
-				else sb.Append(v[i]);
-			}
-			return sb.ToString();
-		}
+		static string Unquote(string v) { return v.Length >= 2 && v[0] == '"' ? v.Substring(1, v.Length - 2) : v; }
 
 		static object Convert(string v, Type t, GameObject self, GameObject root, List<GameObject> roots)
 		{
 			CultureInfo inv = CultureInfo.InvariantCulture;
 			if (t == typeof(string)) return Unquote(v);
-			if (v == "null") return null;
 			if (t == typeof(int)) return int.Parse(v, inv);
 			if (t == typeof(float)) return float.Parse(v, inv);
-			if (t == typeof(double)) return double.Parse(v, inv);
-			if (t == typeof(long)) return long.Parse(v, inv);
 			if (t == typeof(bool)) return bool.Parse(v);
-			if (t.IsEnum) return Enum.Parse(t, v);
 			if (t == typeof(Color))
 			{
-				string h = v.TrimStart('#');
-				Func<int, float> at = i => i + 2 <= h.Length ? int.Parse(h.Substring(i, 2), NumberStyles.HexNumber) / 255f : 1f;
-				return new Color(at(0), at(2), at(4), at(6));
+				Func<int, float> at = i => int.Parse(v.Substring(i, 2), NumberStyles.HexNumber) / 255f;
+				return new Color(at(1), at(3), at(5), at(7));
 			}
-			if (t == typeof(Vector3) || t == typeof(Vector2))
+			if (t == typeof(Vector3))
 			{
 				List<string> n = Split(v.Trim('[', ']'), ',');
-				Func<int, float> at = i => i < n.Count ? float.Parse(n[i], inv) : 0f;
-				return t == typeof(Vector3) ? (object)new Vector3(at(0), at(1), at(2)) : new Vector2(at(0), at(1));
+				return new Vector3(float.Parse(n[0], inv), float.Parse(n[1], inv), float.Parse(n[2], inv));
 			}
 			if (t == typeof(UICall)) return UICall.Parse(v, s => Path(s, self, root, roots));
-			if (t.IsArray || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)))
+			Type e = Serial.Element(t);
+			if (e != null)
 			{
-				Type e = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
-				string inner = v.Trim();
-				if (inner.StartsWith("[")) inner = inner.Substring(1, inner.Length - 2);
+				string inner = v.Substring(1, v.Length - 2);
 				List<object> items = new List<object>();
 				if (inner.Trim().Length > 0) foreach (string s in Split(inner, ',')) items.Add(Convert(s.Trim(), e, self, root, roots));
 				if (t.IsArray) { Array a = Array.CreateInstance(e, items.Count); for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i); return a; }
@@ -163,19 +133,10 @@ namespace UnityEngine
 			}
 			if (typeof(Object).IsAssignableFrom(t))
 			{
-				GameObject go;
-				if (v.StartsWith("@"))
-				{
-					Object asset = Resources.Load(v.Substring(1));
-					if (asset == null) throw new FileNotFoundException("no resource " + v);
-					if (!(asset is GameObject)) return asset;
-					go = (GameObject)asset;
-				}
-				else go = Path(v, self, root, roots);
-				if (t == typeof(GameObject) || t == typeof(Object)) return go;
-				object c = null;
-				foreach (Component k in go.components) if (t.IsInstanceOfType(k)) { c = k; break; }
-				return c ?? throw new MissingMemberException(v + " has no " + t.Name);
+				GameObject go = !v.StartsWith("@") ? Path(v, self, root, roots) : Resources.Load<GameObject>(v.Substring(1)) ?? throw new FileNotFoundException("no prefab " + v);
+				if (t == typeof(GameObject)) return go;
+				foreach (Component k in go.components) if (t.IsInstanceOfType(k)) return k;
+				throw new MissingMemberException(v + " has no " + t.Name);
 			}
 			throw new NotSupportedException("field type " + t.Name);
 		}

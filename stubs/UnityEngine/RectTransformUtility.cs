@@ -5,7 +5,7 @@ namespace UnityEngine
 	{
 		public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
 		{
-			Vector3 c = cam == null ? Vector3.zero : cam.transform.position;
+			Vector3 c = cam.transform.position;
 			return new Vector2(Screen.width / 2f + (worldPoint.x - c.x) * 40f, Screen.height / 2f + (worldPoint.z - c.z) * 40f);
 		}
 	}

@@ -10,7 +10,6 @@ namespace UnityEngine
 	internal static class Serial
 	{
 		static readonly Dictionary<Type, List<FieldInfo>> cache = new Dictionary<Type, List<FieldInfo>>();
-		static readonly object Skip = new object();
 
 		// Non-static fields, public or [SerializeField], of a type Unity serializes.
 		internal static List<FieldInfo> Fields(Type type)
@@ -23,7 +22,8 @@ namespace UnityEngine
 			return cache[type] = list;
 		}
 
-		static Type Element(Type t)
+		// The element type of an array or List<T>, else null.
+		internal static Type Element(Type t)
 		{
 			if (t.IsArray) return t.GetElementType();
 			return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
@@ -51,11 +51,7 @@ namespace UnityEngine
 
 		internal static void Copy(Component from, Component to, Func<Object, Object> map)
 		{
-			foreach (FieldInfo f in Fields(from.GetType()))
-			{
-				object v = Value(f.GetValue(from), f.FieldType, map);
-				if (v != Skip) f.SetValue(to, v);
-			}
+			foreach (FieldInfo f in Fields(from.GetType())) f.SetValue(to, Value(f.GetValue(from), f.FieldType, map));
 			FillDefaults(to);
 		}
 
@@ -66,7 +62,6 @@ namespace UnityEngine
 			if (v is UICall call) return call.Copy(map);
 			if (v is string || t.IsValueType) return v;
 			Type e = Element(t);
-			if (e == null) return Skip;
 			if (v is Array a)
 			{
 				Array n = Array.CreateInstance(e, a.Length);

@@ -4,6 +4,5 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return 1f / 30f; } }
-		public static float time { get { return Engine.time; } }
 	}
 }

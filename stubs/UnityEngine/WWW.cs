@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.WWW: a real HTTP request, done in the constructor (10 s timeout); Driver.hosts maps hosts.
+// Stands in for UnityEngine.WWW: a real HTTP POST, done in the constructor (10 s timeout); Driver.hosts maps hosts.
 using System;
 using System.Net;
 using System.Net.Http;
@@ -11,14 +11,13 @@ namespace UnityEngine
 
 		public string text { get; private set; } = "";
 		public string error { get; private set; }
-		public bool isDone { get { return true; } }
 
 		public WWW(string url, WWWForm form)
 		{
 			try
 			{
 				string target = Driver.MapUrl(url);
-				HttpResponseMessage r = form == null ? http.GetAsync(target).Result : http.PostAsync(target, new FormUrlEncodedContent(form.fields)).Result;
+				HttpResponseMessage r = http.PostAsync(target, new FormUrlEncodedContent(form.fields)).Result;
 				text = r.Content.ReadAsStringAsync().Result;
 				if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
 			}

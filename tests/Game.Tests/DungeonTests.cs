@@ -194,6 +194,27 @@ public class DungeonTests {
 		Assert.Equal ("(15,11) 0", Cell ("Hero"));
 	}
 
+	// The Boot scene's debug switches: the peddler forced, one lock and trap on every chest, one
+	// enemy in every enemy's place, walls walked through.
+	[Fact]
+	public void DebugSwitchesTakeEffect () {
+		Enter ("Dungeon1-1", 15, 9, 0);
+		gameManager.peddler = gameManager.throughwall = true;
+		gameManager.locklevel = 9;
+		gameManager.trap = "BOM1";
+		gameManager.enemy = "Enemy1";
+		pd.mapID = "";
+		gameManager.mainManager.GetComponent<dungeonManager> ().moveDungeon (false);
+		gameManager.enemy = "";
+		Driver.Step ();
+		Assert.Contains ("Peddler (13,13) 4", Driver.World ());
+		Assert.True (pd.activechardata.TrueForAll (c => c.getID () == "Enemy1"));
+		Assert.True (System.Array.TrueForAll (pd.chestdata, c => c == null || (c.locklevel == 9 && c.trap == "BOM1")));
+		Press ("Move/Left");
+		Press ("Move/Left");
+		Assert.Equal ("(14,9) 6", Cell ("Hero"));
+	}
+
 	// 3. A melee hit, the enemy hitting back, and its death with exp, gold and its drop.
 	[Fact]
 	public void MeleeKillsAnEnemyThatFightsBack () {
@@ -227,8 +248,8 @@ public class DungeonTests {
 		Press ("Attack/Action2");
 		Assert.Contains ("play noequip", Driver.Log);
 		Assert.Contains (P + "Status/Food: Food 1000", Driver.Screen ());
-		Press ("Attack/Action1");
-		Assert.Equal (1f, Driver.Find (P + "Attack/Action1/CT").transform.localScale.y);
+		Press ("Attack/Action1");               // the axe's cooldown of 2: 1 left after the turn
+		Assert.Equal (0.5f, Driver.Find (P + "Attack/Action1/CT").transform.localScale.y);
 		Press ("Attack/Action1");
 		Assert.Contains (P + "Status/Comment: Not ready yet.", Driver.Screen ());
 		Assert.Contains (P + "Status/Food: Food 999", Driver.Screen ());
@@ -238,9 +259,11 @@ public class DungeonTests {
 		Assert.Contains (P + "Attack/Action2/Text: SHOOT", Driver.Screen ());
 		Press ("Attack/Action2");
 		Assert.True (slime.getHp () < 20);
-		Assert.Equal (1f, Driver.Find (P + "Attack/Action2/CT").transform.localScale.y);
+		Assert.Equal (0.5f, Driver.Find (P + "Attack/Action2/CT").transform.localScale.y);
 		Press ("Attack/Action2");
 		Assert.Contains (P + "Status/Comment: Not ready yet.", Driver.Screen ());
+		Press ("Move/Wait");
+		Assert.Equal (0f, Driver.Find (P + "Attack/Action2/CT").transform.localScale.y);
 	}
 
 	// 3. Waiting passes a turn and an enemy nearby comes; auto walks the hero toward it and hits.
@@ -265,6 +288,7 @@ public class DungeonTests {
 		Driver.Click (P + "Action/Skill");
 		Driver.Step ();
 		Assert.Contains ("[button] " + P + "Shortcut/Skill0", Driver.Screen ());
+		Assert.Equal (0f, Driver.Find (P + "Shortcut/Skill2/ctimage").transform.localScale.y);   // empty: no bar
 		Driver.Click (P + "Shortcut/Skill0");
 		Driver.Wait (1);
 		Assert.Contains (P + "Status/SP: SP 25/30", Driver.Screen ());

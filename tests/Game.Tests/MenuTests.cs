@@ -71,6 +71,9 @@ public class MenuTests {
 		Click (I + "buttonsell");
 		Assert.Equal (350, P.gold);
 		Assert.Single (P.bagitemdata);
+		Click (I + "Sort1");                     // redrawn: the sword alone, no row left over
+		Assert.Equal ("Short sword", Text (0));
+		Assert.Null (Driver.Find (I + "List/Slot1"));
 	}
 
 	[Fact]
@@ -140,6 +143,7 @@ public class MenuTests {
 		Assert.Null (Driver.Find ("UITalk(Clone)"));
 		Assert.Equal (0, P.maxexchange);
 		Assert.NotNull (Driver.Find ("UIPlayer(Clone)"));
+		Assert.Null (gameManager.mainManager.GetComponent<dungeonManager> ().getMapEvent (12, 19, 0));   // gone till the next visit
 	}
 
 	[Fact]

@@ -9,7 +9,7 @@ namespace UnityEngine.UI
 		public bool isOn
 		{
 			get { return m_IsOn; }
-			set { if (m_IsOn == value) return; m_IsOn = value; if (onValueChanged != null && awoken) onValueChanged.Invoke(this, null, value); }
+			set { if (m_IsOn == value) return; m_IsOn = value; if (onValueChanged != null) onValueChanged.Invoke(this, null, value); }
 		}
 	}
 }

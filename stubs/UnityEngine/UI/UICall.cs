@@ -7,11 +7,8 @@ namespace UnityEngine.UI
 {
 	internal class UICall
 	{
-		string type, method, text;
-		int? number;
-		bool? boolean;
+		string type, method, arg;
 		GameObject target;
-		bool hasArg;
 
 		// "Type.method" or "Type.method(arg)"; arg is an int, true/false, "text" or a path (a GameObject).
 		internal static UICall Parse(string v, Func<string, GameObject> path)
@@ -24,12 +21,9 @@ namespace UnityEngine.UI
 			c.method = head.Substring(dot + 1);
 			if (open >= 0)
 			{
-				string arg = v.Substring(open + 1, v.LastIndexOf(')') - open - 1).Trim();
-				c.hasArg = arg.Length > 0;
-				if (arg.StartsWith("\"")) c.text = arg.Substring(1, arg.Length - 2).Replace("\\n", "\n");
-				else if (arg == "true" || arg == "false") c.boolean = arg == "true";
-				else if (int.TryParse(arg, NumberStyles.Integer, CultureInfo.InvariantCulture, out int n)) c.number = n;
-				else if (c.hasArg) c.target = path(arg);
+				c.arg = v.Substring(open + 1, v.LastIndexOf(')') - open - 1).Trim();
+				if (c.arg.StartsWith("\"")) c.arg = c.arg.Substring(1, c.arg.Length - 2);
+				else if (c.arg != "true" && c.arg != "false" && !int.TryParse(c.arg, out _)) c.target = path(c.arg);
 			}
 			return c;
 		}
@@ -48,20 +42,15 @@ namespace UnityEngine.UI
 			for (Transform t = from.transform; t != null && receiver == null; t = t.parent)
 				foreach (Component k in t.gameObject.components) if (k.GetType().Name == type) { receiver = k; break; }
 			if (receiver == null) { Debug.LogError("no receiver " + type + "." + method + " for " + from.name); return; }
-			// The overload that takes the argument given (none or one), else the other.
-			MethodInfo m = null;
-			int want = hasArg || argOverride != null ? 1 : 0;
-			for (Type t = receiver.GetType(); t != null && (m == null || m.GetParameters().Length != want); t = t.BaseType)
-				foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (mi.Name == method && mi.GetParameters().Length <= 1 && (m == null || mi.GetParameters().Length == want)) m = mi;
+			MethodInfo m = receiver.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (m == null) { Debug.LogError("no method " + type + "." + method); return; }
 			object[] args = null;
 			ParameterInfo[] ps = m.GetParameters();
 			if (ps.Length == 1)
 			{
 				Type p = ps[0].ParameterType;
-				string s = argOverride ?? (text ?? (number.HasValue ? number.Value.ToString(CultureInfo.InvariantCulture) : null));
-				if (p == typeof(bool)) args = new object[] { argOverride != null ? bool.Parse(argOverride) : boolean ?? flag };
+				string s = argOverride ?? arg;
+				if (p == typeof(bool)) args = new object[] { s == null ? flag : bool.Parse(s) };
 				else if (p == typeof(GameObject)) args = new object[] { argOverride != null ? Driver.Find(argOverride) : target };
 				else if (p == typeof(int)) args = new object[] { s == null ? 0 : int.Parse(s, CultureInfo.InvariantCulture) };
 				else args = new object[] { s };
