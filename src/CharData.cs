@@ -176,15 +176,12 @@ public class CharData {
 	}
 	public void setSkillCT (SkillData skill) { skillCT [skill.id] = skill.ct; }
 
-	// One turn passes: cooldowns and status turns go down by one; poison takes its level in HP.
+	// One turn passes: cooldowns and status turns go down by one.
 	public void countdown () {
 		if (meleect > 0) { meleect--; }
 		if (indirectct > 0) { indirectct--; }
 		foreach (string key in new List<string> (skillCT.Keys)) {
 			if (skillCT [key] > 0) { skillCT [key]--; }
-		}
-		if (getStatusLevel ("POISON") > 0) {
-			setHp (hp - status ["POISON"]);
 		}
 		foreach (string key in new List<string> (statusturn.Keys)) {
 			if (statusturn [key] > 0) { statusturn [key]--; }

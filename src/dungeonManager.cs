@@ -351,9 +351,9 @@ public class dungeonManager : MonoBehaviour {
 				act(c);
 			}
 		}
-		//時間経過
-		hero.countdown();
-		foreach(CharData c in pd.activechardata){
+		//時間経過: poison takes its level in HP
+		foreach(CharData c in new List<CharData>(pd.activechardata){hero}){
+			damage(c,c.getStatusLevel("POISON"));
 			c.countdown();
 		}
 		pd.food -= gameManager.hungry;

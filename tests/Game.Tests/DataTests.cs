@@ -194,9 +194,8 @@ public class DataTests {
 
 		hero.attackStatus ("POISON", 200, 2, 3, null);
 		Assert.Equal (3, hero.getStatusLevel ("POISON"));
-		int hp = hero.getHp ();
 		hero.countdown ();
-		Assert.Equal (hp - 3, hero.getHp ());
+		Assert.Equal (3, hero.getStatusLevel ("POISON"));
 		hero.resetStatus ("RESET");
 		Assert.Equal (0, hero.getStatusLevel ("POISON"));
 	}

@@ -558,6 +558,15 @@ public class DungeonTests {
 		Assert.DoesNotContain ("UIItem", Driver.Screen ());
 		Assert.Equal (1, hero.getStatusLevel ("POISON"));
 		Assert.Null (Cell ("Chest(CHESTRANDOM1)"));
+		// Poison takes its level each turn; team_noinaction keeps the hero at 1 HP.
+		pd.activechardata.Clear ();
+		Press ("Move/Wait");
+		Assert.Equal (99, hero.getHp ());
+		gameManager.team_noinaction = true;
+		hero.setHp (1);
+		Press ("Move/Wait");
+		gameManager.team_noinaction = false;
+		Assert.Equal (1, hero.getHp ());
 	}
 
 	// 6. Each trap of a chest whose lock was not picked: its sound and what it does to the hero.
