@@ -45,20 +45,17 @@ public class SaveServer : IDisposable
 		}
 	}
 
-	// NEWRESIST or UPDATED for an upload, <DOWNLOAD> and the data for a download, or an ERROR text.
+	// One request at a time (Serve's one thread). NEWRESIST or UPDATED for an upload, <DOWNLOAD> and the data for a download, or an ERROR text.
 	string Answer(string page, NameValueCollection form)
 	{
 		if (page != "/datamanager/upload.php" && page != "/datamanager/download.php") return null;
 		if (form["ACCESSPASS"] != ACCESSPASS || form["GAMEID"] != GAMEID) return "ERROR01\nWrong access code";
-		lock (saves)
-		{
-			saves.TryGetValue(form["NAME"], out string[] save);
-			if (save != null && save[0] != form["PASS"]) return "ERROR02\nWrong password";
-			if (page == "/datamanager/download.php") return save == null ? "ERROR03\nNo data for this name" : "<DOWNLOAD>" + save[1];
-			saves[form["NAME"]] = new[] { form["PASS"], form["PLAYDATA"] };
-			File.WriteAllText(file, JsonSerializer.Serialize(saves));
-			return save == null ? "NEWRESIST" : "UPDATED";
-		}
+		saves.TryGetValue(form["NAME"], out string[] save);
+		if (save != null && save[0] != form["PASS"]) return "ERROR02\nWrong password";
+		if (page == "/datamanager/download.php") return save == null ? "ERROR03\nNo data for this name" : "<DOWNLOAD>" + save[1];
+		saves[form["NAME"]] = new[] { form["PASS"], form["PLAYDATA"] };
+		File.WriteAllText(file, JsonSerializer.Serialize(saves));
+		return save == null ? "NEWRESIST" : "UPDATED";
 	}
 
 	public void Dispose() { listener.Close(); }
