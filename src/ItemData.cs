@@ -76,24 +76,27 @@ public class ItemData {
 		return category < colors.Length ? colors [category] : gameManager.color_item7;
 	}
 
-	// The modifications' levels add to a weapon's attack and to the guard of what is worn.
-	int getModifyLevel () {
+	// The levels of one kind of modification: Sharpness (MODIFY-SHARP) adds to a weapon's attack,
+	// Hardness (MODIFY-HARD) to the guard of what is worn.
+	int getModifyLevel (string id) {
 		int result = 0;
 		for (int i = 0; i < modify.Count; i++) {
-			result += modify [i].level;
+			if (modify [i].id == id) {
+				result += modify [i].level;
+			}
 		}
 		return result;
 	}
 
 	// Attack with this weapon: atk plus each stat times its percent, plus the modifications.
 	public int getAtkEquip (CharData c) {
-		return atk + (c.getStr () * stratk + c.getInt () * intatk + c.getDex () * dexatk) / 100 + getModifyLevel ();
+		return atk + (c.getStr () * stratk + c.getInt () * intatk + c.getDex () * dexatk) / 100 + getModifyLevel ("MODIFY-SHARP");
 	}
 	// The percents are the item's own; the wearer does not change them.
 	public int getStrAtk (CharData c) { return stratk; }
 	public int getIntAtk (CharData c) { return intatk; }
 	public int getDexAtk (CharData c) { return dexatk; }
-	public int getGu (CharData c) { return category < 2 ? gu : gu + getModifyLevel (); }
+	public int getGu (CharData c) { return gu + getModifyLevel ("MODIFY-HARD"); }
 	public int getMt (CharData c) { return mt; }
 	public int getAv (CharData c) { return av; }
 	public int getEn (CharData c) { return en; }

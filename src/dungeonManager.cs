@@ -15,6 +15,7 @@ public class dungeonManager : MonoBehaviour {
 	public GameObject DungeonObjBox;
 	public GameObject subcamera;
 	public GameObject darkness;
+	public GameObject herostatus;
 	public GameObject playerobj;
 	public DungeonData dungeondata;
 	public CharData[,] matrixCharObj;
@@ -52,6 +53,11 @@ public class dungeonManager : MonoBehaviour {
 			Destroy(child.gameObject);
 		}
 		dungeondata = dataManager.findDungeonDB(pd.dungeonID);
+		// An area the gate lists (showlv > 0) is recorded once it is reached.
+		if(dungeondata.showlv > 0 && !pd.dungeon.Contains(dungeondata.id)){
+			pd.dungeon.Add(dungeondata.id);
+			pd.maxdungeonlevel = System.Math.Max(pd.maxdungeonlevel,dungeondata.lv);
+		}
 		map = JsonMapper.ToObject(Resources.Load<TextAsset>("Data/Map/"+pd.dungeonID).text);
 		matrixCharObj = new CharData[gameManager.map_size,gameManager.map_size];
 		// A new area (or a new game) gets fresh enemies, chests and drops; a saved one keeps its own.
@@ -222,18 +228,18 @@ public class dungeonManager : MonoBehaviour {
 		}
 	}
 
+	// The status line stays on screen under every window; the control panel's cooldowns when it is there.
 	public void showHeroStatus(){
-		GameObject status = GameObject.Find("UIPlayer(Clone)/Status");
-		if(status == null){
-			return;
-		}
 		CharData hero = gameManager.playData.getHeroData();
-		status.transform.Find("Level").GetComponent<Text>().text = "Lv " + hero.getLevel();
-		status.transform.Find("HP").GetComponent<Text>().text = "HP " + hero.getHp() + "/" + hero.getMaxHp();
-		status.transform.Find("SP").GetComponent<Text>().text = "SP " + hero.getSp() + "/" + hero.getMaxSp();
-		status.transform.Find("Food").GetComponent<Text>().text = "Food " + gameManager.playData.food;
-		status.transform.Find("Gold").GetComponent<Text>().text = gameManager.playData.gold + " G";
-		status.transform.parent.GetComponent<UIPlayer>().showButtonCT();
+		herostatus.transform.Find("Level").GetComponent<Text>().text = "Lv " + hero.getLevel();
+		herostatus.transform.Find("HP").GetComponent<Text>().text = "HP " + hero.getHp() + "/" + hero.getMaxHp();
+		herostatus.transform.Find("SP").GetComponent<Text>().text = "SP " + hero.getSp() + "/" + hero.getMaxSp();
+		herostatus.transform.Find("Food").GetComponent<Text>().text = "Food " + gameManager.playData.food;
+		herostatus.transform.Find("Gold").GetComponent<Text>().text = gameManager.playData.gold + " G";
+		GameObject ui = GameObject.Find("UIPlayer(Clone)");
+		if(ui != null){
+			ui.GetComponent<UIPlayer>().showButtonCT();
+		}
 	}
 
 	public void setcomment(string key){
@@ -241,13 +247,11 @@ public class dungeonManager : MonoBehaviour {
 	}
 
 	void comment(string text, bool isnew = false){
-		GameObject obj = GameObject.Find("UIPlayer(Clone)/Status/Comment");
-		if(obj != null){
-			obj.GetComponent<Text>().text = isnew || obj.GetComponent<Text>().text == string.Empty ? text : obj.GetComponent<Text>().text + " / " + text;
-		}
+		Text obj = herostatus.transform.Find("Comment").GetComponent<Text>();
+		obj.text = isnew || obj.text == string.Empty ? text : obj.text + " / " + text;
 	}
 
-	// Play area 8..22: '#' wall, '.' floor, '*' damage floor, '~' only when floating; -2 off the edge.
+	// Play area 8..22: '#' wall, '.' floor, '*' damage floor, '~' only when floating; ' ' off the edge.
 	char cell(int x, int y){
 		if(x < 8 || x > 22 || y < 8 || y > 22){
 			return ' ';
@@ -410,7 +414,7 @@ public class dungeonManager : MonoBehaviour {
 					break;
 				}
 				if(getMatrixChardate(c,c.getDirect(),d).Count > 0){
-					hit(c,getMatrixChardate(c,c.getDirect(),d),c.getAtk2());
+					hit(c,getMatrixChardate(c,c.getDirect(),d),c.getAtk2(),true);
 					break;
 				}
 			}
@@ -434,27 +438,30 @@ public class dungeonManager : MonoBehaviour {
 		c.resetAction();
 	}
 
-	// Plainest fight: damage = attack - the target's defence (getDfRate), at least 1. The
-	// true_critical switch doubles every hit, true_miss makes every hit miss.
-	void hit(CharData a, List<CharData> list, int atk){
+	// The figures the status screen shows: the target evades on its evasion %, the attack's critical
+	// rate (per mille; a shot's is the second, skills and items hit as melee) doubles the blow,
+	// guard takes its % off (at least 1), and the blow repeats getAch + 1 times while the target
+	// stands. The true_critical switch makes every blow critical, true_miss makes every blow miss.
+	void hit(CharData a, List<CharData> list, int atk, bool shot = false){
 		if(list.Count == 0 || list[0].getTeamNo() == a.getTeamNo() || list[0].getTeamNo() == 0){
 			return;
 		}
 		CharData t = list[0];
-		int dmg = System.Math.Max(atk-t.getDfRate(),1);
-		string image = "hit";
-		if(gameManager.true_critical){
-			dmg *= 2;
-			image = "critical";
+		for(int i=0;i<=(shot ? a.getAch2() : a.getAch1()) && t.getHp() > 0;i++){
+			int dmg = System.Math.Max(atk*(100-t.getDfRate())/100,1);
+			string image = "hit";
+			if(gameManager.true_miss || Random.Range(0,100) < t.getAvRate()){
+				dmg = 0;
+				image = "miss";
+			}else if(gameManager.true_critical || Random.Range(0,1000) < (shot ? a.getChRate2() : a.getChRate1())){
+				dmg *= 2;
+				image = "critical";
+			}
+			t.isboot = true;
+			damage(t,dmg);
+			soundManager.playSE("hit");
+			showDamage(t,dmg,image == "miss" ? 2 : 0,image);
 		}
-		if(gameManager.true_miss){
-			dmg = 0;
-			image = "miss";
-		}
-		t.isboot = true;
-		damage(t,dmg);
-		soundManager.playSE("hit");
-		showDamage(t,dmg,image == "miss" ? 2 : 0,image);
 	}
 
 	void damage(CharData c, int dmg){
@@ -516,7 +523,7 @@ public class dungeonManager : MonoBehaviour {
 	}
 
 	// The hero falls: the bag is kept aside in evacuationbag (UIGameover gives it back after an
-	// ad; going home without one keeps only what is equipped) and the hero wakes in the town.
+	// ad; going home without one keeps only what is equipped) and the hero wakes in the town, saved so.
 	void gameover(){
 		PlayData pd = gameManager.playData;
 		CharData hero = pd.getHeroData();
@@ -530,6 +537,7 @@ public class dungeonManager : MonoBehaviour {
 		hero.resetStatus("RESET");
 		hero.setHp(hero.getMaxHp());
 		playerobj.transform.eulerAngles = new Vector3(90,0,0);
+		gameManager.saveAuto("DUNGEON");
 		Destroy(GameObject.Find("UIPlayer(Clone)"));
 		gameManager.setUI(UIGameover);
 	}

@@ -15,12 +15,13 @@ public class soundManager : MonoBehaviour {
 	}
 
 	public static void playBGM(string bgmname){
-		// Asking for the music already playing does nothing, so the track does not restart.
-		if (playingBGM == bgmname) {
+		// Asking for the music already playing does nothing, so the track does not restart; once its
+		// object has gone with the old scene, the music starts again.
+		if (playingBGM == bgmname && ObjBGM != null) {
 			return;
 		}
 
-		// The music object is created once on first use and then reused.
+		// The music object is created on first use in a scene and then reused.
 		if (ObjBGM == null) {
 			ObjBGM = Instantiate (Resources.Load<GameObject> ("Prefab/System/BGM")) as GameObject;
 		}

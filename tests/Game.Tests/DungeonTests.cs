@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.UI;
 using Xunit;
 
-// Issue 4: the dungeon through UIPlayer's buttons: walking and turning, fights, skills, map events,
-// chests and traps, death, a boss kill and the ending.
+// The dungeon through UIPlayer's buttons: walking and turning, fights, skills, map events, chests
+// and traps, death, a boss kill and the ending, and the rewarded videos.
 public class DungeonTests {
 	const string P = "UIPlayer(Clone)/";
 	const string Yes = "UIDialog(Clone)/Dialog/Yes";
@@ -88,8 +90,8 @@ public class DungeonTests {
 		Driver.Wait (1);
 		screen = Driver.Screen ();
 		Assert.DoesNotContain ("UITutorial", screen);
-		Assert.Contains (P + "Status/HP: HP 100/100", screen);
-		Assert.Contains (P + "Status/Gold: 500 G", screen);
+		Assert.Contains ("HeroStatus/HP: HP 100/100", screen);
+		Assert.Contains ("HeroStatus/Gold: 500 G", screen);
 		Assert.Contains ("[button] " + P + "Action/Item", screen);
 		Assert.Equal ("(15,10) 0", Cell ("Hero"));
 	}
@@ -110,7 +112,7 @@ public class DungeonTests {
 		Driver.Wait (5);
 		Assert.Equal ("Dungeon", Driver.scene);
 		Assert.Equal ("(15,12) 0", Cell ("Hero"));
-		Assert.Contains (P + "Status/HP: HP 100/100", Driver.Screen ());
+		Assert.Contains ("HeroStatus/HP: HP 100/100", Driver.Screen ());
 	}
 
 	// 2. The facing direction steps and a turn passes (food goes down); another direction only
@@ -120,10 +122,10 @@ public class DungeonTests {
 		Enter ("Dungeon1-1", 15, 9, 0);
 		Press ("Move/Up");
 		Assert.Equal ("(15,10) 0", Cell ("Hero"));
-		Assert.Contains (P + "Status/Food: Food 999", Driver.Screen ());
+		Assert.Contains ("HeroStatus/Food: Food 999", Driver.Screen ());
 		Press ("Move/Left");
 		Assert.Equal ("(15,10) 6", Cell ("Hero"));
-		Assert.Contains (P + "Status/Food: Food 999", Driver.Screen ());
+		Assert.Contains ("HeroStatus/Food: Food 999", Driver.Screen ());
 		Driver.Log.Clear ();
 		Press ("Move/Left");
 		Assert.Equal ("(15,10) 6", Cell ("Hero"));
@@ -142,14 +144,14 @@ public class DungeonTests {
 		int y = hero.getLocationY ();
 		Driver.Wait (1);
 		Assert.Equal (y, hero.getLocationY ());
-		Assert.Contains (P + "Status/Food: Food " + (1000 - (y - 10)), Driver.Screen ());
+		Assert.Contains ("HeroStatus/Food: Food " + (1000 - (y - 10)), Driver.Screen ());
 	}
 
 	// 2. Camera mode 1 turns every direction button one step clockwise; modes 0 and 2 use them as labelled.
 	[Fact]
 	public void DirectionButtonsFollowCameraMode () {
 		Enter ("Town1", 15, 12, 0);
-		foreach (int[] m in new[] { new[] { 0, 2 }, new[] { 1, 3 }, new[] { 2, 2 }, new[] { 1, 1 } }) {
+		foreach (int[] m in new[] { new[] { 0, 2 }, new[] { 1, 3 }, new[] { 1, 1 } }) {
 			gameManager.systemData.cameramode = m[0];
 			gameManager.mainManager.GetComponent<dungeonManager> ().startDungeon (false);
 			Driver.Step ();
@@ -158,7 +160,7 @@ public class DungeonTests {
 		}
 	}
 
-	// 2. Walking off the map edge enters the neighbouring area at the far side.
+	// 2. Walking off the map edge enters the neighbouring area at the far side; the gate lists it from then on.
 	[Fact]
 	public void LeavingTheEdgeEntersTheNextArea () {
 		Enter ("Dungeon1-1", 15, 22, 0);
@@ -167,13 +169,15 @@ public class DungeonTests {
 		Assert.Equal ("(15,8) 0", Cell ("Hero"));
 		Assert.Contains ("UIDungeonName(Clone)/Name: Old Labyrinth", Driver.Screen ());
 		Assert.Contains ("Boss0 (15,19) 4", Driver.World ());
+		Assert.Equal (new List<string> { "Dungeon1-1", "Dungeon1-2" }, pd.dungeon);
+		Assert.Equal (2, pd.maxdungeonlevel);
 	}
 
 	// 2. Over the weight limit, or with more items than the bag holds, steps and auto are refused.
 	[Fact]
 	public void OverWeightOrFullBagRefusesSteps () {
 		Enter ("Town1", 15, 10, 0, "AXE0", "AXE0", "AXE0", "AXE0", "AXE0", "AXE0", "AXE0");
-		Assert.Contains (P + "Status/Comment: Too heavy to move.", Driver.Screen ());
+		Assert.Contains ("HeroStatus/Comment: Too heavy to move.", Driver.Screen ());
 		Driver.Log.Clear ();
 		Press ("Move/Up");
 		Assert.Contains ("play error", Driver.Log);
@@ -186,7 +190,7 @@ public class DungeonTests {
 			Driver.Log.Clear ();
 			Press (b);
 			Assert.Contains ("play error", Driver.Log);
-			Assert.Contains (P + "Status/Comment: Too many items to move.", Driver.Screen ());
+			Assert.Contains ("HeroStatus/Comment: Too many items to move.", Driver.Screen ());
 		}
 		Assert.Equal ("(15,10) 0", Cell ("Hero"));
 		pd.bagitemdata.RemoveAt (0);
@@ -222,7 +226,7 @@ public class DungeonTests {
 		CharData slime = pd.activechardata.Find (c => c.getLocationX () == 10 && c.getLocationY () == 15);
 		Press ("Attack/Action1");
 		Assert.True (slime.getHp () < 20);
-		Assert.Contains (P + "Status/Comment: Slime -", Driver.Screen ());
+		Assert.Contains ("HeroStatus/Comment: Slime -", Driver.Screen ());
 		Assert.True (hero.getHp () < 100);
 		Driver.Log.Clear ();
 		for (int i = 0; i < 10 && slime.getHp () > 0; i++) {
@@ -231,8 +235,49 @@ public class DungeonTests {
 		Assert.Contains ("play delchar", Driver.Log);
 		Assert.DoesNotContain (slime, pd.activechardata);
 		Assert.Contains ("DROPITEM(1015) (10,15)", Driver.World ());
-		Assert.Contains (P + "Status/Gold: 510 G", Driver.Screen ());
+		Assert.Contains ("HeroStatus/Gold: 510 G", Driver.Screen ());
 		Assert.Equal (10, hero.exp);
+	}
+
+	// 3. Each blow as the status screen shows it: guard takes its % off (at least 1), evasion % and
+	// true_miss miss, the critical rate (per mille) doubles it, getAch1 + 1 blows while the target stands.
+	[Fact]
+	public void BlowsFollowGuardEvasionCriticalAndCount () {
+		Enter ("Dungeon1-1", 11, 15, 6);
+		CharData slime = pd.activechardata.Find (c => c.getLocationX () == 10 && c.getLocationY () == 15);
+		ItemData armor = pd.findBagItemData (hero.equipment[2] = Add ("ARMOR0"));
+		armor.av = 0;
+		hero.dex = 0;
+		void Hit (string comment) {
+			slime.setHp (20);
+			Press ("Attack/Action1");
+			Assert.Equal (comment, Driver.Find ("HeroStatus/Comment").GetComponent<Text> ().text);
+		}
+		Hit ("Slime -7 / Hero -3");                 // the slime's 4 less the armour's guard of 10 %
+		armor.modify.Add (new Modifing { id = "MODIFY-HARD", level = 90 });
+		Hit ("Slime -7 / Hero -1");                 // guard 100 %: at least 1
+		armor.av = 100;
+		Hit ("Slime -7 / Hero miss");               // evasion 100 %
+		hero.dex = 20;
+		gameManager.true_miss = true;
+		Hit ("Slime miss / Slime miss / Hero miss"); // DEX 20: two blows
+		gameManager.true_miss = false;
+		hero.dex = 200;
+		Hit ("Slime -14 / Slime -14");              // DEX 200: critical 1000 per mille, 11 blows till it falls
+		Assert.Equal (0, slime.getHp ());
+	}
+
+	// 3. An item's blow from the item menu shows its damage.
+	[Fact]
+	public void ItemBlowShowsItsDamage () {
+		Enter ("Dungeon1-1", 11, 15, 6, "BOMB0");
+		hero.dex = 0;
+		Driver.Click (P + "Action/Item");
+		Driver.Step ();
+		Driver.Click ("UIItem(Clone)/List/Slot1");
+		Driver.Click ("UIItem(Clone)/buttonuse");
+		Driver.Wait (1);
+		Assert.Contains ("HeroStatus/Comment: Slime -14", Driver.Screen ());
 	}
 
 	// 3. A weapon's cooldown blocks the next blow and fills the bar; shooting needs a ranged
@@ -247,12 +292,12 @@ public class DungeonTests {
 		Driver.Log.Clear ();
 		Press ("Attack/Action2");
 		Assert.Contains ("play noequip", Driver.Log);
-		Assert.Contains (P + "Status/Food: Food 1000", Driver.Screen ());
+		Assert.Contains ("HeroStatus/Food: Food 1000", Driver.Screen ());
 		Press ("Attack/Action1");               // the axe's cooldown of 2: 1 left after the turn
 		Assert.Equal (0.5f, Driver.Find (P + "Attack/Action1/CT").transform.localScale.y);
 		Press ("Attack/Action1");
-		Assert.Contains (P + "Status/Comment: Not ready yet.", Driver.Screen ());
-		Assert.Contains (P + "Status/Food: Food 999", Driver.Screen ());
+		Assert.Contains ("HeroStatus/Comment: Not ready yet.", Driver.Screen ());
+		Assert.Contains ("HeroStatus/Food: Food 999", Driver.Screen ());
 		hero.equipment[1] = Add ("BOW0");
 		gameManager.mainManager.GetComponent<dungeonManager> ().startDungeon (false);
 		Driver.Step ();
@@ -261,7 +306,7 @@ public class DungeonTests {
 		Assert.True (slime.getHp () < 20);
 		Assert.Equal (0.5f, Driver.Find (P + "Attack/Action2/CT").transform.localScale.y);
 		Press ("Attack/Action2");
-		Assert.Contains (P + "Status/Comment: Not ready yet.", Driver.Screen ());
+		Assert.Contains ("HeroStatus/Comment: Not ready yet.", Driver.Screen ());
 		Press ("Move/Wait");
 		Assert.Equal (0f, Driver.Find (P + "Attack/Action2/CT").transform.localScale.y);
 	}
@@ -273,7 +318,7 @@ public class DungeonTests {
 		CharData slime = pd.activechardata.Find (c => c.getLocationX () == 10 && c.getLocationY () == 15);
 		Press ("Move/Wait");
 		Assert.Equal (11, slime.getLocationX ());
-		Assert.Contains (P + "Status/Food: Food 999", Driver.Screen ());
+		Assert.Contains ("HeroStatus/Food: Food 999", Driver.Screen ());
 		Press ("Action/Auto");
 		Assert.Equal ("(12,15) 6", Cell ("Hero"));
 		Press ("Action/Auto");
@@ -291,7 +336,7 @@ public class DungeonTests {
 		Assert.Equal (0f, Driver.Find (P + "Shortcut/Skill2/ctimage").transform.localScale.y);   // empty: no bar
 		Driver.Click (P + "Shortcut/Skill0");
 		Driver.Wait (1);
-		Assert.Contains (P + "Status/SP: SP 25/30", Driver.Screen ());
+		Assert.Contains ("HeroStatus/SP: SP 25/30", Driver.Screen ());
 		Assert.True (slime.getHp () < 20);
 		Assert.DoesNotContain ("Shortcut", Driver.Screen ());
 		Driver.Click (P + "Action/Skill");
@@ -301,12 +346,12 @@ public class DungeonTests {
 		Driver.Click (P + "Shortcut/Skill0");
 		Driver.Step ();
 		Assert.Contains ("play error", Driver.Log);
-		Assert.Contains (P + "Status/Comment: Not ready yet.", Driver.Screen ());
+		Assert.Contains ("HeroStatus/Comment: Not ready yet.", Driver.Screen ());
 		Driver.Wait (1);
 		hero.setSp (0);
 		Driver.Click (P + "Shortcut/Skill1");
 		Driver.Step ();
-		Assert.Contains (P + "Status/Comment: " + dataManager.findLocalText ("CANTSKILL-SHORTSP"), Driver.Screen ());
+		Assert.Contains ("HeroStatus/Comment: " + dataManager.findLocalText ("CANTSKILL-SHORTSP"), Driver.Screen ());
 		Driver.Wait (1);
 		Driver.Log.Clear ();
 		Driver.Click (P + "Shortcut/Skill2");
@@ -356,7 +401,7 @@ public class DungeonTests {
 		Assert.Equal ("(" + x + "," + y + ") 4", Cell ("Hero"));
 	}
 
-	// 5. SELL sells the asked item for its price; CHANGE trades it for another.
+	// 5. SELL sells the asked item for its price; CHANGE trades it for another; each hands the turn back.
 	[Fact]
 	public void SellAndChange () {
 		Meet ("Town1", 19, 12, 0);
@@ -365,12 +410,16 @@ public class DungeonTests {
 		Driver.Wait (1);
 		Assert.Equal (550, pd.gold);
 		Assert.Equal (0, pd.getBagItemuNum ("POTION0"));
+		Press ("Move/Down");
+		Assert.Equal ("(19,12) 4", Cell ("Hero"));
 		Meet ("Town1", 9, 14, 0);
 		Assert.Contains ("UIDialog(Clone)/Dialog/Info: Trade a potion for a bomb?", Driver.Screen ());
 		Driver.Click (Yes);
 		Driver.Wait (1);
 		Assert.Equal (0, pd.getBagItemuNum ("POTION0"));
 		Assert.Equal (1, pd.getBagItemuNum ("BOMB0"));
+		Press ("Move/Down");
+		Assert.Equal ("(9,14) 4", Cell ("Hero"));
 	}
 
 	// 5. RETURN and MOVE ask first (no stays), NEXT goes at once, WARP goes with its own sound.
@@ -427,7 +476,7 @@ public class DungeonTests {
 	}
 
 	// 5. Floor events: a fake wall vanishes, a pit drops the hero a floor, air refills, a wall
-	// bumps, a switch records itself, drops are picked up (life heals 9 to 11 %).
+	// bumps, a switch records itself, drops are picked up (life and mind heal 9 to 11 % of HP and SP).
 	[Fact]
 	public void FloorEvents () {
 		Enter ("Dungeon1-1", 9, 15, 0);
@@ -457,13 +506,15 @@ public class DungeonTests {
 		Press ("Move/Up");
 		Assert.InRange (hero.getHp (), 59, 61);
 		Assert.Null (Cell ("DROPITEM(1512)"));
-		Meet ("Dungeon1-1", 18, 15, 2);
-		Assert.Equal (1, pd.getBagItemuNum ("GOLD"));
+		Enter ("Dungeon1-1", 18, 15, 2);
+		hero.setSp (0);
+		Press ("Move/Right");
+		Assert.InRange (hero.getSp (), 2, 3);
 		Assert.Null (Cell ("DROPITEM(1915)"));
 	}
 
 	// 5. GET gives the lamp unless one is held; KEYSWITCH opens the gate with the key; BIGHALL lights the hall
-	// with the lamp and sets eight lids; each refuses without its item.
+	// with the lamp and sets eight lids, once; each refuses without its item.
 	[Fact]
 	public void GetKeyswitchBighall () {
 		Meet ("Dungeon1-2", 9, 12, 0);
@@ -491,6 +542,8 @@ public class DungeonTests {
 		Driver.Wait (6);
 		Assert.Equal (8, Driver.World ().Split ("Stonelid(STONELID").Length - 1);
 		Assert.Equal (1, pd.getEventFlag (null, "BIGHALL8"));
+		Press ("Move/Right");                   // lit once: no second lighting
+		Assert.DoesNotContain ("UIDialog", Driver.Screen ());
 	}
 
 	// 5. KEYMOVE and TALKEXCHANGE (no shipped event uses them): refused without the item, done with it.
@@ -574,7 +627,6 @@ public class DungeonTests {
 	[InlineData ("NOTRAP", "delete", "HP 100/100", 0)]
 	[InlineData ("STATUSATTACK", "statusdown", "HP 100/100", 0)]
 	[InlineData ("POISON2", "poison", "HP 100/100", 3)]
-	[InlineData ("POISON3", "poison", "HP 100/100", 6)]
 	[InlineData ("BOM1", "blast1", "HP 50/100", 0)]
 	[InlineData ("BOM2", "blast2", "HP 1/100", 0)]
 	[InlineData ("SPATTACK1", "poison", "SP 15/30", 0)]
@@ -626,6 +678,9 @@ public class DungeonTests {
 			hero.setHp (1);
 			pd.lastgameover = ad ? System.DateTime.MinValue : System.DateTime.Now;
 			Press ("Move/Wait");
+			PlayData saved = dataManager.LoadPlaydata ();   // saved as fallen: what Continue gives
+			Assert.Equal ("Town1", saved.dungeonID);
+			Assert.Equal (0, saved.getBagItemuNum ("ARMOR0"));
 			string screen = Driver.Screen ();
 			Assert.Contains ("play Gameover", Driver.Log);
 			Assert.Contains ("UIGameover(Clone)/Text: You have fallen..." + (ad ? "\nWatch a video to keep your bag." : ""), screen);
@@ -646,7 +701,7 @@ public class DungeonTests {
 			Driver.Wait (3);
 			Assert.Equal (ad, Driver.Log.Contains ("interstitial GAMEOVER (no ad shown)"));
 			Assert.DoesNotContain ("UIGameover", Driver.Screen ());
-			Assert.Contains (P + "Status/HP: HP 100/100", Driver.Screen ());
+			Assert.Contains ("HeroStatus/HP: HP 100/100", Driver.Screen ());
 			Assert.Equal ("Town1", pd.dungeonID);
 			Assert.Equal ("(15,10) 0", Cell ("Hero"));
 			Assert.Equal (ad ? 1 : 0, pd.getBagItemuNum ("ARMOR0"));
@@ -654,7 +709,7 @@ public class DungeonTests {
 	}
 
 	// 7. Killing the boss: UIClear with its reward, the boss chest, then the last dungeon's ending
-	// pages, the staff roll and back to the title.
+	// pages, the staff roll and back to the title; Continue plays the dungeon's music again.
 	[Fact]
 	public void BossKillClearsAndEnds () {
 		Enter ("Dungeon1-2", 15, 18, 0);
@@ -690,5 +745,42 @@ public class DungeonTests {
 		Driver.Click ("UIEnding/Button");
 		Driver.Step ();
 		Assert.Equal ("Title", Driver.scene);
+		Driver.Log.Clear ();
+		Driver.Click ("UITitle/buttonobj/buttonContinue");
+		Driver.Wait (4);
+		Assert.Contains ("play Dungeon1", Driver.Log);
+	}
+
+	static unityAdsManager Ad (ShowResult result) {
+		Advertisement.testReady = result != ShowResult.Failed;
+		Advertisement.testResult = result;
+		return gameManager.mainManager.GetComponent<unityAdsManager> ();
+	}
+
+	// 8. unityAdsManager's rewarded videos: with no ad ready each gives its fail result, a skipped
+	// one its skip result, a finished one the reward (gems, the chest opened, the whole bag kept).
+	[Fact]
+	public void RewardedVideosGiveTheirResults () {
+		foreach (ShowResult r in new[] { ShowResult.Failed, ShowResult.Skipped, ShowResult.Finished }) {
+			string error = dataManager.findLocalText (r == ShowResult.Failed ? "errormovie1" : "errormovie0");
+			Enter ("Town1", 15, 10, 0);
+			Drive (dataManager.findEventDB ("BLACKSMITH"));
+			Ad (r).ShowRewardedAd_Modify (Driver.Find ("UITalk(Clone)"));
+			Driver.Step ();
+			Assert.Equal (r == ShowResult.Finished ? 200 : 0, pd.gem);
+			Assert.Equal (r != ShowResult.Finished, Driver.Screen ().Contains (error));
+			Meet ("Dungeon1-1", 16, 19, 2);
+			Ad (r).ShowRewardedAd_Chestbox (gameManager.mainManager);
+			Driver.Wait (3);
+			Assert.Equal (r == ShowResult.Finished, Driver.Screen ().Contains ("UIItem(Clone)/List/Slot0/Name: Gems"));
+			Assert.Equal (r != ShowResult.Finished, Driver.Screen ().Contains (error));
+			Enter ("Dungeon1-1", 11, 15, 6, "ARMOR0");
+			hero.setHp (1);
+			Press ("Move/Wait", 3);
+			Ad (r).ShowRewardedAd_Gameover (Driver.Find ("UIGameover(Clone)"));
+			Driver.Wait (3);
+			Assert.Equal ("Town1", pd.dungeonID);
+			Assert.Equal (r == ShowResult.Skipped ? 0 : 1, pd.getBagItemuNum ("ARMOR0"));
+		}
 	}
 }

@@ -59,6 +59,7 @@ public class MenuTests {
 		Assert.Equal ("Short sword", Text (0));
 		Click (I + "List/Slot0");                // the selected row again: buy
 		Assert.Equal (300, P.gold);
+		Assert.Contains ("HeroStatus/Gold: 300 G", Driver.Screen ());
 		Assert.Equal (dataManager.findLocalText ("checkequip"), Text (D + "Info"));
 		Click (D + "Yes");
 		Assert.Equal ("SWORD0", Hero.getEquipItem (0).getItemID ());
@@ -172,6 +173,13 @@ public class MenuTests {
 		Assert.Equal ("HardnessLv3", Text ("UIModify(Clone)/List/Slot1/Name"));
 		Click ("UIModify(Clone)/Back");
 		Assert.Equal ("HardnessLv2", Text (I + "Info/Modify0/Text"));
+		Assert.Equal ("18", Text (I + "Info/ATCapa/Capa1/Capa"));     // Hardness: guard, not attack
+		Assert.Equal ("2%", Text (I + "Info/DFCapa/CapaCap0/Capa"));
+		P.gem = 100;
+		Click (I + "List/Slot0");
+		Click ("UIModify(Clone)/Modify");         // Sharpness, the first row: attack
+		Click ("UIModify(Clone)/Back");
+		Assert.Equal ("19", Text (I + "Info/ATCapa/Capa1/Capa"));
 		Click (I + "Back");
 		Assert.Equal (dataManager.findLocalText ("blacksmith0"), Text (T + "Info"));
 	}
