@@ -1,4 +1,4 @@
-// Stands in for Unity's prefab and scene files: reads the plain format of DESIGN.md into objects.
+// Stands in for Unity's prefab and scene files: reads the plain format the README describes into objects.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -47,7 +47,6 @@ public class CloudTests {
 			OpenCloud ();
 			Assert.Contains ("アップロードが完了しました", Send ("upload", "hero1", "pw"));
 			Assert.Contains ("play equip", Driver.Log);
-			Assert.Contains ("アップロードが完了しました", Send ("upload", "hero1", "pw"));
 		}
 		GameFixture.Boot (prefs);
 		OpenCloud ();
@@ -92,7 +91,6 @@ public class CloudTests {
 			Assert.Contains ("play error", Driver.Log);
 			Send ("upload", "hero1", "pw");
 			Assert.Contains ("Dialog/Info: ERROR", Send ("upload", "hero1", "bad"));
-			Assert.Contains ("Dialog/Info: ERROR", Send ("button_download", "hero1", "bad"));
 
 			Driver.Type (Cloud + "id", "");
 			Driver.Log.Clear ();

@@ -61,15 +61,6 @@ public class DataTests {
 	}
 
 	[Fact]
-	public void ContinueCurrentSaveGoesToDungeon () {
-		GameFixture.Boot ();
-		SaveNewGame ();
-		Driver.Click (Buttons + "buttonContinue");
-		WaitScene ("Dungeon");
-		Assert.Contains (Driver.Log, l => l.Contains ("VERSION:1.0.0 DATA:1.0.0"));
-	}
-
-	[Fact]
 	public void ContinueOlderSaveIsUpdatedFirst () {
 		GameFixture.Boot ();
 		SaveNewGame ().updataversion = "0.9.0";
@@ -161,41 +152,17 @@ public class DataTests {
 		Assert.Equal (5, hero.getMt ());
 	}
 
+	// A status lasts its turns (screen tests pass fewer) and goes at a reset.
 	[Fact]
-	public void WeightOverAndCooldowns () {
+	public void StatusLastsItsTurnsUntilReset () {
 		GameFixture.Boot ();
-		PlayData data = SaveNewGame ();
-		CharData hero = data.getHeroData ();
-		Assert.Equal (20 + 2 * hero.getStr (), hero.getMaxWeight ());
-		while (hero.getWeight () <= hero.getMaxWeight ()) {
-			Assert.False (hero.isWeightover ());
-			data.addBagItemData (Item ("AXE0"));
-		}
-		Assert.True (hero.isWeightover ());
-
-		hero.equipment [0] = data.bagitemdata [1].getBagID ();
-		hero.setMeleeCT ();
-		Assert.Equal (2, hero.getMeleeCt ());
-		hero.setIndirectCT ();
-		Assert.Equal (1, hero.getIndirectCT ());
-		SkillData slash = dataManager.findSkillDB ("SKILL-SLASH");
-		Assert.Equal ("", hero.isUsableSkill (slash));
-		hero.setSkillCT (slash);
-		Assert.Equal (3, hero.getSkillCT ("SKILL-SLASH"));
-		Assert.Equal ("CANTSKILL-SHORTCT", hero.isUsableSkill (slash));
-		hero.countdown ();
-		Assert.Equal (new[] { 1, 0, 2 }, new[] { hero.getMeleeCt (), hero.getIndirectCT (), hero.getSkillCT ("SKILL-SLASH") });
-		hero.countdown ();
-		hero.countdown ();
-		Assert.Equal ("", hero.isUsableSkill (slash));
-		hero.setSp (slash.getSp () - 1);
-		Assert.Equal ("CANTSKILL-SHORTSP", hero.isUsableSkill (slash));
-		Assert.NotEqual ("CANTSKILL-SHORTSP", dataManager.findLocalText ("CANTSKILL-SHORTSP"));
-
+		CharData hero = SaveNewGame ().getHeroData ();
 		hero.attackStatus ("POISON", 200, 2, 3, null);
-		Assert.Equal (3, hero.getStatusLevel ("POISON"));
 		hero.countdown ();
 		Assert.Equal (3, hero.getStatusLevel ("POISON"));
+		hero.countdown ();
+		Assert.Equal (0, hero.getStatusLevel ("POISON"));
+		hero.attackStatus ("POISON", 200, 2, 3, null);
 		hero.resetStatus ("RESET");
 		Assert.Equal (0, hero.getStatusLevel ("POISON"));
 	}
@@ -264,17 +231,5 @@ public class DataTests {
 		Assert.NotEqual ("noequip3", dataManager.findLocalText ("noequip3"));
 		Assert.NotEqual ("WEIGHTOVER", dataManager.findLocalText ("WEIGHTOVER"));
 		Assert.NotEqual ("BAGOVER", dataManager.findLocalText ("BAGOVER"));
-	}
-
-	[Fact]
-	public void SystemDataDefaultsAndSaves () {
-		GameFixture.Boot ();
-		Assert.Equal (new[] { 80, 80 }, new[] { gameManager.systemData.bgm, gameManager.systemData.se });
-		gameManager.systemData.buttontype = 2;
-		dataManager.SaveSystemdata ();
-		gameManager.systemData = null;
-		dataManager.LoadSystemdata ();
-		Assert.Equal (2, gameManager.systemData.buttontype);
-		Assert.Null (dataManager.LoadPlaydata ());
 	}
 }

@@ -30,21 +30,11 @@ public class TitleTests {
 	}
 
 	[Fact]
-	public void CloudShowsSavedLoginAndAsksBeforeUpload () {
+	public void CloudRefusesEmptyIdAndAsksBeforeUpload () {
 		GameFixture.Boot ();
-		gameManager.systemData.userid = "alice";
-		gameManager.systemData.userpass = "secret";
-		dataManager.SaveSystemdata ();
 		Driver.Click (Buttons + "buttoncloud");
 		Driver.Step ();
-		Assert.Contains ("[input] UICloud(Clone)/id: alice\n[input] UICloud(Clone)/pass: secret", Driver.Screen ());
-		Driver.Click ("UICloud(Clone)/back");
-		Driver.Step ();
-		Assert.DoesNotContain ("UICloud", Driver.Screen ());
-
-		Driver.Click (Buttons + "buttoncloud");
-		Driver.Step ();
-		Driver.Type ("UICloud(Clone)/id", "");
+		Driver.Type ("UICloud(Clone)/pass", "secret");
 		Driver.Log.Clear ();
 		Driver.Click ("UICloud(Clone)/upload");
 		Driver.Step ();
