@@ -447,13 +447,15 @@ public class dungeonManager : MonoBehaviour {
 			return;
 		}
 		CharData t = list[0];
-		for(int i=0;i<=(shot ? a.getAch2() : a.getAch1()) && t.getHp() > 0;i++){
+		int blows = shot ? a.getAch2() : a.getAch1();
+		int chrate = shot ? a.getChRate2() : a.getChRate1();
+		for(int i=0;i<=blows && t.getHp() > 0;i++){
 			int dmg = System.Math.Max(atk*(100-t.getDfRate())/100,1);
 			string image = "hit";
 			if(gameManager.true_miss || Random.Range(0,100) < t.getAvRate()){
 				dmg = 0;
 				image = "miss";
-			}else if(gameManager.true_critical || Random.Range(0,1000) < (shot ? a.getChRate2() : a.getChRate1())){
+			}else if(gameManager.true_critical || Random.Range(0,1000) < chrate){
 				dmg *= 2;
 				image = "critical";
 			}
