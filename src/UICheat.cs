@@ -119,6 +119,10 @@ public class UICheat : MonoBehaviour
 	public void buttonmove()
 	{
 		soundManager.playSE("cheat");
+		// int.Parse throws on empty or non-numeric input before anything is changed, and the hero
+		// is left unmoved.
+		int x=int.Parse(xtext.text);
+		int y=int.Parse(ytext.text);
 		
 		//移動先へ
 		gameManager.playData.mode="DUNGEON";
@@ -126,9 +130,8 @@ public class UICheat : MonoBehaviour
 		
 		//移動先で同じアクションが実施されないように
 		CharData herodata=gameManager.playData.getHeroData();
-		// int.Parse throws on empty or non-numeric input, and the hero is left unmoved.
-		herodata.setLocationX(int.Parse(xtext.text));
-		herodata.setLocationY(int.Parse(ytext.text));
+		herodata.setLocationX(x);
+		herodata.setLocationY(y);
 		
 		// Clearing commandcharID stops the pending command from firing again at the destination.
 		gameManager.playData.commandcharID=string.Empty;

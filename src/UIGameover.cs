@@ -128,17 +128,13 @@ public class UIGameover : MonoBehaviour{
 
 
 	/// <summary>
-	/// Half a second after requesting the ad, the evacuated bag is saved and the screen heads home
-	/// whatever the ad callbacks do.
+	/// Half a second after requesting the ad, the rewarded video is asked for; its result decides
+	/// whether the evacuated bag comes home.
 	/// </summary>
 	private IEnumerator showad(){
 		yield return new WaitForSeconds(0.5f);
 
-		gameManager.playData.bagitemdata = gameManager.mainManager.GetComponent<dungeonManager>().evacuationbag;
-		gameManager.saveAuto("DUNGEON");
-
-		GameObject curtainobj = Instantiate(Resources.Load<GameObject>("Prefab/System/Curtain"));
-		curtainobj.GetComponent<curtainManager>().init(gameObject, "actionmove", "Going home ...", Color.black, 1f);
+		gameManager.mainManager.GetComponent<unityAdsManager>().ShowRewardedAd_Gameover(gameObject);
 	}
 
 

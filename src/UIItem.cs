@@ -384,8 +384,8 @@ public class UIItem : MonoBehaviour {
 			if(namecolor == Color.black){
 				Outline[] outlines = work.transform.Find("Name").GetComponents<Outline>();
 				// The name outline needs at least two Outline components; index 1 takes the name
-				// colour.
-				outlines[1].effectColor = namecolor;
+				// colour, and a black name has none.
+				outlines[1].effectColor = new Color(0,0,0,0);
 			} else {
 				Outline[] outlines = work.transform.Find("Name").GetComponents<Outline>();
 				outlines[1].effectColor = namecolor;
@@ -403,16 +403,15 @@ public class UIItem : MonoBehaviour {
 				work.transform.Find("ATCapa").gameObject.SetActive(true);
 				work.transform.Find("DFCapa").gameObject.SetActive(false);
 			} else if(data.getCatgory1() == 2 || data.getCatgory1() == 3){
-				for(int k = 0; k < 4; k ++){
+				for(int k = 0; k < 5; k ++){
 					work.transform.Find("DFCapa/CapaCap" + k).GetComponent<Text>().text = string.Empty;
 					work.transform.Find("DFCapa/CapaCap" + k + "/Capa").GetComponent<Text>().text = string.Empty;
 				}
-				// Only nonzero defence stats are shown, packed from the first cap upward. At most
-				// 5 can be nonzero while only 4 caps are cleared and the arrays hold 4, so the
-				// prefab and the item data must keep at most 4 nonzero.
-				string[] capwork = new string[4];
-				string[] capareswork = new string[4];
-				Color[] capacolor = new Color[4];
+				// Only nonzero defence stats are shown, packed from the first cap upward; all 5
+				// can be nonzero.
+				string[] capwork = new string[5];
+				string[] capareswork = new string[5];
+				Color[] capacolor = new Color[5];
 				int j = 0;
 				if(data.getGu(herodata) != 0){
 					capwork[j] = dataManager.findLocalText("itemgu");
@@ -664,8 +663,8 @@ public class UIItem : MonoBehaviour {
 		}
 		//表示
 		numinfo.transform.Find("Text").GetComponent<Text>().text = gameManager.playData.bagitemdata.Count + " / " + gameManager.playData.getBagItemMaxNum();
-		// The counter turns red when the bag is over its limit, which bigbag or withdrawing can
-		// cause.
+		// The counter turns red when the bag is over its limit, which bigbag or an item found in the
+		// dungeon can cause.
 		if(gameManager.playData.bagitemdata.Count > gameManager.playData.getBagItemMaxNum()){
 			numinfo.transform.Find("Text").GetComponent<Text>().color = Color.red;
 		} else {
@@ -886,7 +885,7 @@ public class UIItem : MonoBehaviour {
 			return;
 		}
 		//荷物満載&所持数チェック(沢山所持くんは通す)
-		if(gameManager.playData.bagitemdata.Count > gameManager.playData.getBagItemMaxNum() && !gameManager.bigbag){
+		if(gameManager.playData.bagitemdata.Count >= gameManager.playData.getBagItemMaxNum() && !gameManager.bigbag){
 			soundManager.playSE("error");
 			//ダイアログ
 			GameObject inst2 = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
@@ -1033,7 +1032,7 @@ public class UIItem : MonoBehaviour {
 			return;
 		}
 		//荷物満載&所持数チェック(沢山所持くんは通す)
-		if(gameManager.playData.bagitemdata.Count + selectlost.Count >= gameManager.playData.getBagItemMaxNum() && !gameManager.bigbag){
+		if(gameManager.playData.bagitemdata.Count + selectlost.Count > gameManager.playData.getBagItemMaxNum() && !gameManager.bigbag){
 			soundManager.playSE("error");
 			//ダイアログ
 			GameObject inst2 = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));

@@ -618,11 +618,12 @@ public class UIPlayer : MonoBehaviour
 
     //ショートカットボタンを押したとき
     public void showShortcutbutton(bool ishide = false){
-        // action() hides the panel first, so the toggle below relies on isshortcut and ishide, not
-        // on what is on screen.
+        // action() hides the panel and clears isshortcut first, so whether it was shown is kept
+        // before it.
+        bool isshown = isshortcut;
         action();
         if (!dungeonmanager.isturn && dungeonmanager.isevent == 0){
-            if (isshortcut || ishide){     //表示されているなら非表示に
+            if (isshown || ishide){     //表示されているなら非表示に
                 isshortcut = false;
                 shortcutbutton.SetActive(false);
             }else{

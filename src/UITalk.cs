@@ -360,7 +360,8 @@ public class UITalk : MonoBehaviour
     {
         gameManager.mainManager.GetComponent<admobInterstitialManager>().interstitialShow("MODIFY", gameObject);
 
-        adsuccess_modify();
+        // The gems come from adsuccess_modify when the rewarded video is watched to its end.
+        gameManager.mainManager.GetComponent<unityAdsManager>().ShowRewardedAd_Modify(gameObject);
         // Stamping the time hides the movie button until gameManager.moviewait minutes have
         // passed, as measured in init.
         gameManager.playData.lastmodify = DateTime.Now;

@@ -61,7 +61,7 @@ public class eventManager : MonoBehaviour {
 				obj.GetComponent<UIDialog>().init("OKONLY",eventdata.title[gameManager.language],eventdata.comment2[gameManager.language],null,string.Empty,string.Empty,null);
 				
 				gameManager.playData.progressEvent(eventdata.eventid);
-				GameObject target = GameObject.Find(eventdata.obj+"("+eventdata.eventid+")").gameObject;
+				GameObject target = GameObject.Find(eventdata.obj+"("+eventdata.eventid+")");
 				if(target != null){
 					Destroy(target);
 				}
@@ -770,7 +770,7 @@ public class eventManager : MonoBehaviour {
 	}
 
 	void actionopenchest(){
-		adsuccess_chest();
+		gameManager.mainManager.GetComponent<unityAdsManager>().ShowRewardedAd_Chestbox(gameObject);
         }
 
 	public void adsuccess_chest(){

@@ -334,6 +334,11 @@ public class DungeonTests {
 		Driver.Step ();
 		Assert.Contains ("[button] " + P + "Shortcut/Skill0", Driver.Screen ());
 		Assert.Equal (0f, Driver.Find (P + "Shortcut/Skill2/ctimage").transform.localScale.y);   // empty: no bar
+		Driver.Click (P + "Action/Skill");       // again: the panel closes, then opens once more
+		Driver.Step ();
+		Assert.DoesNotContain ("Shortcut", Driver.Screen ());
+		Driver.Click (P + "Action/Skill");
+		Driver.Step ();
 		Driver.Click (P + "Shortcut/Skill0");
 		Driver.Wait (1);
 		Assert.Contains ("HeroStatus/SP: SP 25/30", Driver.Screen ());
@@ -650,11 +655,12 @@ public class DungeonTests {
 		Assert.Equal (trap == "STATUSATTACK", new List<string> { "SLEEP", "CONFUSION", "SMOKE", "WEAKENING", "SOFTENING", "BLUNTING", "PARALYSIS" }.Exists (k => hero.getStatusLevel (k) > 0));
 	}
 
-	// 6. A movie chest asks first: yes shows the ad and opens it, no leaves it empty.
+	// 6. A movie chest asks first: yes with the video watched opens it, no leaves it empty.
 	[Fact]
 	public void MovieChestYesAndNo () {
 		Meet ("Dungeon1-1", 16, 19, 2);
 		Assert.Contains ("UIDialog(Clone)/Dialog/Info: Watch a video to open the chest?", Driver.Screen ());
+		Ad (ShowResult.Finished);
 		Driver.Click (Yes);
 		Driver.Wait (3);
 		Assert.Contains ("interstitial CHEST (no ad shown)", Driver.Log);
@@ -757,27 +763,35 @@ public class DungeonTests {
 		return gameManager.mainManager.GetComponent<unityAdsManager> ();
 	}
 
-	// 8. unityAdsManager's rewarded videos: with no ad ready each gives its fail result, a skipped
-	// one its skip result, a finished one the reward (gems, the chest opened, the whole bag kept).
+	// 8. The rewarded videos behind the blacksmith's, the movie chest's and the fallen hero's yes:
+	// with no ad ready each gives its fail result, a skipped one its skip result, a finished one the
+	// reward (gems, the chest opened, the whole bag kept).
 	[Fact]
 	public void RewardedVideosGiveTheirResults () {
 		foreach (ShowResult r in new[] { ShowResult.Failed, ShowResult.Skipped, ShowResult.Finished }) {
-			string error = dataManager.findLocalText (r == ShowResult.Failed ? "errormovie1" : "errormovie0");
 			Enter ("Town1", 15, 10, 0);
+			string error = dataManager.findLocalText (r == ShowResult.Failed ? "errormovie1" : "errormovie0");
 			Drive (dataManager.findEventDB ("BLACKSMITH"));
-			Ad (r).ShowRewardedAd_Modify (Driver.Find ("UITalk(Clone)"));
+			Ad (r);
+			Driver.Click ("UITalk(Clone)/Movie/Movie");
+			Driver.Step ();
+			Driver.Click (Yes);
 			Driver.Step ();
 			Assert.Equal (r == ShowResult.Finished ? 200 : 0, pd.gem);
 			Assert.Equal (r != ShowResult.Finished, Driver.Screen ().Contains (error));
 			Meet ("Dungeon1-1", 16, 19, 2);
-			Ad (r).ShowRewardedAd_Chestbox (gameManager.mainManager);
+			Ad (r);
+			Driver.Click (Yes);
 			Driver.Wait (3);
 			Assert.Equal (r == ShowResult.Finished, Driver.Screen ().Contains ("UIItem(Clone)/List/Slot0/Name: Gems"));
 			Assert.Equal (r != ShowResult.Finished, Driver.Screen ().Contains (error));
 			Enter ("Dungeon1-1", 11, 15, 6, "ARMOR0");
 			hero.setHp (1);
 			Press ("Move/Wait", 3);
-			Ad (r).ShowRewardedAd_Gameover (Driver.Find ("UIGameover(Clone)"));
+			Ad (r);
+			Driver.Click ("UIGameover(Clone)/Movie/Watch");
+			Driver.Step ();
+			Driver.Click (Yes);
 			Driver.Wait (3);
 			Assert.Equal ("Town1", pd.dungeonID);
 			Assert.Equal (r == ShowResult.Skipped ? 0 : 1, pd.getBagItemuNum ("ARMOR0"));

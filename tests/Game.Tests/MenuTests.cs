@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
@@ -190,6 +191,8 @@ public class MenuTests {
 		P.lastmodify = DateTime.Now.AddMinutes (-gameManager.moviewait);
 		P.maxdungeonlevel = 2;
 		Open ("BLACKSMITH");
+		Advertisement.testReady = true;
+		Advertisement.testResult = ShowResult.Finished;
 		Click (T + "Movie/Movie");
 		Click (D + "Yes");
 		Assert.Equal (800, P.gem);
@@ -320,7 +323,6 @@ public class MenuTests {
 		Click (I + "Back");
 		P.deposititemdata.Add (P.findBagItemData (P.addBagItemData (dataManager.findItemDB ("SWORD0"))));
 		while (P.bagitemdata.Count < P.getBagItemMaxNum ()) Give ("POTION0");
-		P.bagitemdata.RemoveAt (2);
 		Click (T + "Bank/Withdraw");
 		Click (I + "List/Slot0");
 		Click (I + "buttondraw");
@@ -379,6 +381,10 @@ public class MenuTests {
 		Assert.NotNull (Driver.Find (I + "buttonuse"));
 		Click (I + "Back");
 		Assert.NotNull (Driver.Find ("UIPlayer(Clone)"));
+		ItemData armour = Give ("ARMOR0");
+		armour.mt = armour.en = armour.cn = 1;  // all five defence stats: a row of five
+		Click ("UIPlayer(Clone)/Action/Item");
+		Assert.Equal ("1%", Text (Row ("ARMOR0") + "/DFCapa/CapaCap4/Capa"));
 	}
 
 	[Fact]
