@@ -660,7 +660,7 @@ public class DungeonTests {
 	public void MovieChestYesAndNo () {
 		Meet ("Dungeon1-1", 16, 19, 2);
 		Assert.Contains ("UIDialog(Clone)/Dialog/Info: Watch a video to open the chest?", Driver.Screen ());
-		Ad (ShowResult.Finished);
+		GameFixture.Ad (ShowResult.Finished);
 		Driver.Click (Yes);
 		Driver.Wait (3);
 		Assert.Contains ("interstitial CHEST (no ad shown)", Driver.Log);
@@ -757,12 +757,6 @@ public class DungeonTests {
 		Assert.Contains ("play Dungeon1", Driver.Log);
 	}
 
-	static unityAdsManager Ad (ShowResult result) {
-		Advertisement.testReady = result != ShowResult.Failed;
-		Advertisement.testResult = result;
-		return gameManager.mainManager.GetComponent<unityAdsManager> ();
-	}
-
 	// 8. The rewarded videos behind the blacksmith's, the movie chest's and the fallen hero's yes:
 	// with no ad ready each gives its fail result, a skipped one its skip result, a finished one the
 	// reward (gems, the chest opened, the whole bag kept).
@@ -772,7 +766,7 @@ public class DungeonTests {
 			Enter ("Town1", 15, 10, 0);
 			string error = dataManager.findLocalText (r == ShowResult.Failed ? "errormovie1" : "errormovie0");
 			Drive (dataManager.findEventDB ("BLACKSMITH"));
-			Ad (r);
+			GameFixture.Ad (r);
 			Driver.Click ("UITalk(Clone)/Movie/Movie");
 			Driver.Step ();
 			Driver.Click (Yes);
@@ -780,7 +774,7 @@ public class DungeonTests {
 			Assert.Equal (r == ShowResult.Finished ? 200 : 0, pd.gem);
 			Assert.Equal (r != ShowResult.Finished, Driver.Screen ().Contains (error));
 			Meet ("Dungeon1-1", 16, 19, 2);
-			Ad (r);
+			GameFixture.Ad (r);
 			Driver.Click (Yes);
 			Driver.Wait (3);
 			Assert.Equal (r == ShowResult.Finished, Driver.Screen ().Contains ("UIItem(Clone)/List/Slot0/Name: Gems"));
@@ -788,7 +782,7 @@ public class DungeonTests {
 			Enter ("Dungeon1-1", 11, 15, 6, "ARMOR0");
 			hero.setHp (1);
 			Press ("Move/Wait", 3);
-			Ad (r);
+			GameFixture.Ad (r);
 			Driver.Click ("UIGameover(Clone)/Movie/Watch");
 			Driver.Step ();
 			Driver.Click (Yes);

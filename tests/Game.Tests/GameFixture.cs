@@ -1,6 +1,7 @@
 // Shared helpers: boot the game as the Unity player does. Engine state is static: no parallel runs.
 using System.IO;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -18,6 +19,12 @@ public static class GameFixture {
 		Driver.LoadScene ("Boot");
 		Driver.Wait (6);
 		Driver.cellSize = gameManager.block_size;
+	}
+
+	// The next rewarded video: none ready when Failed, else one that ends with that result (Boot resets it).
+	public static void Ad (ShowResult result) {
+		Advertisement.testReady = result != ShowResult.Failed;
+		Advertisement.testResult = result;
 	}
 
 	// Boot, New game, the story's Next and a tap on the tutorial: ends in Town1 with UIPlayer.

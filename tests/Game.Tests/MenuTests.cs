@@ -191,8 +191,7 @@ public class MenuTests {
 		P.lastmodify = DateTime.Now.AddMinutes (-gameManager.moviewait);
 		P.maxdungeonlevel = 2;
 		Open ("BLACKSMITH");
-		Advertisement.testReady = true;
-		Advertisement.testResult = ShowResult.Finished;
+		GameFixture.Ad (ShowResult.Finished);
 		Click (T + "Movie/Movie");
 		Click (D + "Yes");
 		Assert.Equal (800, P.gem);
