@@ -92,7 +92,7 @@ public class UIDungeon : MonoBehaviour
             }
             else
             {
-                obj = Instantiate(baseslot) as GameObject;
+                obj = Instantiate(baseslot);
                 dungeonslot.Add(obj);
                 obj.name = "Slot" + x;
                 obj.transform.SetParent(baseslot.transform.parent);

@@ -638,9 +638,9 @@ public class UIPlayer : MonoBehaviour
                         // The cooldown bar height is remaining/total; a skill with ct 3 of 6 draws
                         // a half bar.
                         if (ct > 0){
-                            ((RectTransform)buttonsetskill[i].transform.Find("ctimage").GetComponent<RectTransform>()).localScale = new Vector3(1,((float)ct / (float)sdata.ct),1);
+                            buttonsetskill[i].transform.Find("ctimage").GetComponent<RectTransform>().localScale = new Vector3(1,((float)ct / (float)sdata.ct),1);
                         }else{
-                            ((RectTransform)buttonsetskill[i].transform.Find("ctimage").GetComponent<RectTransform>()).localScale = new Vector3(1,0,1);
+                            buttonsetskill[i].transform.Find("ctimage").GetComponent<RectTransform>().localScale = new Vector3(1,0,1);
 
                         }
                     }else{
@@ -833,9 +833,9 @@ public class UIPlayer : MonoBehaviour
             ratio = (float)gameManager.playData.getHeroData().getMeleeCt()/ (float)gameManager.playData.getHeroData().getEquipItem(0).ct;
             if (ratio > 1){ratio = 1;}
         }
-        s = ((RectTransform)ct1.GetComponent<RectTransform>()).localScale;
+        s = ct1.GetComponent<RectTransform>().localScale;
         s.y = ratio;
-        ((RectTransform)ct1.GetComponent<RectTransform>()).localScale = s;
+        ct1.GetComponent<RectTransform>().localScale = s;
 
         ratio = 0;
         if (gameManager.playData.getHeroData().getIndirectCT() > 0){
@@ -843,9 +843,9 @@ public class UIPlayer : MonoBehaviour
             ratio = (float)gameManager.playData.getHeroData().getIndirectCT()/ (float)gameManager.playData.getHeroData().getEquipItem(1).ct;
             if (ratio > 1){ratio = 1;}
         }
-        s = ((RectTransform)ct2.GetComponent<RectTransform>()).localScale;
+        s = ct2.GetComponent<RectTransform>().localScale;
         s.y = ratio;
-        ((RectTransform)ct2.GetComponent<RectTransform>()).localScale = s;
+        ct2.GetComponent<RectTransform>().localScale = s;
     }
 
     //ボタンを放した

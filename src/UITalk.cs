@@ -432,7 +432,7 @@ public class UITalk : MonoBehaviour
 
     private void actionRetire()
     {
-        GameObject effect = (GameObject)Instantiate(effectretire);
+        GameObject effect = Instantiate(effectretire);
         effect.GetComponent<effectretire>().init(gameObject);
     }
 
@@ -516,7 +516,7 @@ public class UITalk : MonoBehaviour
     {
         //エフェクト
         yield return new WaitForSeconds(gameManager.getWaitTime(3));
-        effectobj = (GameObject)Instantiate(effectinn);
+        effectobj = Instantiate(effectinn);
 
         yield return new WaitForSeconds(gameManager.getWaitTime(3));
         gameManager.mainManager.GetComponent<admobInterstitialManager>().interstitialShow("INN", gameObject);

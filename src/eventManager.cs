@@ -55,7 +55,7 @@ public class eventManager : MonoBehaviour {
 
 			if(havekey){
 				soundManager.playSE("open");
-				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 				// comment2 is the success text and comment1 the refusal text, for this and the
 				// other key checks.
 				obj.GetComponent<UIDialog>().init("OKONLY",eventdata.title[gameManager.language],eventdata.comment2[gameManager.language],null,string.Empty,string.Empty,null);
@@ -67,7 +67,7 @@ public class eventManager : MonoBehaviour {
 				}
 			}else{
 				soundManager.playSE(eventdata.se);
-				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 				obj.GetComponent<UIDialog>().init("OKONLY",eventdata.title[gameManager.language],eventdata.comment1[gameManager.language],null,string.Empty,string.Empty,null);
 			}
 			gameManager.mainManager.GetComponent<dungeonManager>().isturn = false;
@@ -81,10 +81,10 @@ public class eventManager : MonoBehaviour {
 				}
 			}
 			if(havekey){
-				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 				obj.GetComponent<UIDialog>().init("YESNO",string.Empty,eventdata.comment2[gameManager.language],this.gameObject,"move",string.Empty,null);
 			}else{
-				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 				obj.GetComponent<UIDialog>().init("OKONLY",string.Empty,eventdata.comment1[gameManager.language],null,string.Empty,string.Empty,null);
 			}
 			// Clears isturn because a dialog is open and the player has to answer before the turn
@@ -94,7 +94,7 @@ public class eventManager : MonoBehaviour {
 		if(eventdata.category=="TALK"){
 			soundManager.playSE("click");
 			gameManager.talkerobj = eventdata.getInstObj();
-			GameObject obj = Instantiate(gameManager.mainManager.GetComponent<dungeonManager>().UITalk) as GameObject;
+			GameObject obj = Instantiate(gameManager.mainManager.GetComponent<dungeonManager>().UITalk);
 			obj.GetComponent<UITalk>().init("TALK",eventdata.title[gameManager.language],"「"+eventdata.comment1[gameManager.language]+"」",eventdata.cameraobj,null,string.Empty);
 			
 			// The player UI is destroyed while the talk UI is open.
@@ -141,14 +141,14 @@ public class eventManager : MonoBehaviour {
 
 				//全部持っているので交換
 				gameManager.talkerobj = eventdata.getInstObj();
-				GameObject obj = Instantiate(gameManager.mainManager.GetComponent<dungeonManager>().UITalk) as GameObject;
+				GameObject obj = Instantiate(gameManager.mainManager.GetComponent<dungeonManager>().UITalk);
 				obj.GetComponent<UITalk>().init(eventdata.category,eventdata.title[gameManager.language],"「"+eventdata.comment2[gameManager.language]+"」",eventdata.cameraobj,this.gameObject,"actionExchange");
 				
 				Destroy(GameObject.Find("UIPlayer(Clone)"));
 			}else{
 				//持っていない
 				gameManager.talkerobj = eventdata.getInstObj();
-				GameObject obj = Instantiate(gameManager.mainManager.GetComponent<dungeonManager>().UITalk) as GameObject;
+				GameObject obj = Instantiate(gameManager.mainManager.GetComponent<dungeonManager>().UITalk);
 				obj.GetComponent<UITalk>().init("TALK",eventdata.title[gameManager.language],"「"+eventdata.comment1[gameManager.language]+"」",eventdata.cameraobj,null,string.Empty);
 				
 				Destroy(GameObject.Find("UIPlayer(Clone)"));
@@ -168,7 +168,7 @@ public class eventManager : MonoBehaviour {
 		}
 		
 		if(eventdata.category=="MOVE"){
-			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 			// The yes callback is move and the no callback is nomove.
 			obj.GetComponent<UIDialog>().init("YESNO",string.Empty,eventdata.comment1[gameManager.language],this.gameObject,"move","nomove",null);
 
@@ -181,7 +181,7 @@ public class eventManager : MonoBehaviour {
 		}
 
 		if(eventdata.category=="RETURN"){
-			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 			obj.GetComponent<UIDialog>().init("YESNO",string.Empty,eventdata.comment1[gameManager.language],this.gameObject,"move","nomove",null);
 
 			gameManager.mainManager.GetComponent<dungeonManager>().isturn = false;
@@ -195,7 +195,7 @@ public class eventManager : MonoBehaviour {
 		if(eventdata.category=="OBJECT"){
 
 			soundManager.playSE(eventdata.se);
-			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 			// finishobject runs when the dialog closes and lowers the event counter.
 			obj.GetComponent<UIDialog>().init("OKONLY",eventdata.title[gameManager.language],eventdata.comment1[gameManager.language],this.gameObject,"finishobject",string.Empty,null);
 			
@@ -203,7 +203,7 @@ public class eventManager : MonoBehaviour {
 		}
 
 		if(eventdata.category=="ROAD"){
-			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 			obj.GetComponent<UIDialog>().init("OKONLY",string.Empty,eventdata.comment1[gameManager.language],this.gameObject,"nomove",string.Empty,null);
 
 			gameManager.mainManager.GetComponent<dungeonManager>().isturn = false;
@@ -220,14 +220,14 @@ public class eventManager : MonoBehaviour {
 
 		if(eventdata.category=="SELL"){
 			soundManager.playSE("talk");
-			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 			obj.GetComponent<UIDialog>().init("YESNO",eventdata.title[gameManager.language],eventdata.comment1[gameManager.language],this.gameObject,"actionsell",string.Empty,null);
 			gameManager.mainManager.GetComponent<dungeonManager>().isturn = false;
 		}
 
 		if(eventdata.category=="CHANGE"){
 			soundManager.playSE("talk");
-			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 			obj.GetComponent<UIDialog>().init("YESNO",eventdata.title[gameManager.language],eventdata.comment1[gameManager.language],this.gameObject,"actionchange",string.Empty,null);
 			gameManager.mainManager.GetComponent<dungeonManager>().isturn = false;
 		}
@@ -242,10 +242,10 @@ public class eventManager : MonoBehaviour {
 			}
 			
 			if(havekey){
-				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 				obj.GetComponent<UIDialog>().init("YESNO",eventdata.title[gameManager.language],eventdata.comment2[gameManager.language],this.gameObject,"actionswitch",string.Empty,null);
 			}else{
-				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 				obj.GetComponent<UIDialog>().init("OKONLY",eventdata.title[gameManager.language],eventdata.comment1[gameManager.language],null,string.Empty,string.Empty,null);
 			}
 			gameManager.mainManager.GetComponent<dungeonManager>().isturn = false;
@@ -274,14 +274,14 @@ public class eventManager : MonoBehaviour {
 			// passes. Both must pass for the offer.
 			if(eventdata.needitem1 == string.Empty || havekey){
 				if(eventdata.ngitem == string.Empty || !nokey){
-					GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+					GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 					obj.GetComponent<UIDialog>().init("YESNO",eventdata.title[gameManager.language],eventdata.comment2[gameManager.language],this.gameObject,"actionget",string.Empty,null);
 				}else{
-					GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+					GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 					obj.GetComponent<UIDialog>().init("OKONLY",string.Empty,eventdata.comment1[gameManager.language],null,string.Empty,string.Empty,null);
 				}
 			}else{
-				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 				obj.GetComponent<UIDialog>().init("OKONLY",string.Empty,eventdata.comment1[gameManager.language],null,string.Empty,string.Empty,null);
 			}
 			gameManager.mainManager.GetComponent<dungeonManager>().isturn = false;
@@ -319,7 +319,7 @@ public class eventManager : MonoBehaviour {
 		}
 		if(eventdata.category=="CHESTMOVIE"){
 
-			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 			// Yes leads to the movie chest opening and no to the plain opening.
 			obj.GetComponent<UIDialog>().init("YESNO",string.Empty,dataManager.findLocalText("moviecomment4"),this.gameObject,"actionopenchest","actionnoopenchest",null);
 		}
@@ -375,10 +375,10 @@ public class eventManager : MonoBehaviour {
 			}
 			
 			if(havekey){
-				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 				obj.GetComponent<UIDialog>().init("YESNO",eventdata.title[gameManager.language],eventdata.comment2[gameManager.language],this.gameObject,"setstonelid",string.Empty,null);
 			}else{
-				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 				obj.GetComponent<UIDialog>().init("OKONLY",string.Empty,eventdata.comment1[gameManager.language],null,string.Empty,string.Empty,null);
 			}
 			gameManager.mainManager.GetComponent<dungeonManager>().isturn = false;
@@ -419,7 +419,7 @@ public class eventManager : MonoBehaviour {
 					if(Resources.Load<GameObject>("Prefab/Event/Stonelid") != null){
 						soundManager.playSE("stonelid");
 						gameManager.playData.progressEvent("BIGHALL"+cnt);
-						GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/Event/Stonelid")) as GameObject;
+						GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/Event/Stonelid"));
 						obj.name = "Event/Stonelid(STONELID"+cnt+")";
 						obj.transform.parent = dm.DungeonObjBox.transform;
 						Vector3 pos = obj.transform.position;
@@ -504,7 +504,7 @@ public class eventManager : MonoBehaviour {
 		// Event progress is saved before the curtain starts, so it is already recorded when
 		// actionmove runs.
 		gameManager.playData.progressEvent(drivingevent.eventid);
-		GameObject curtainobj = Instantiate(Resources.Load<GameObject>("Prefab/System/Curtain")) as GameObject;
+		GameObject curtainobj = Instantiate(Resources.Load<GameObject>("Prefab/System/Curtain"));
 		// The curtain calls actionmove on this object by name once it has covered the screen.
 		// Renaming actionmove breaks level changes.
 		curtainobj.GetComponent<curtainManager>().init(this.gameObject,"actionmove","Loading ...",Color.black,1.0f);
@@ -534,7 +534,7 @@ public class eventManager : MonoBehaviour {
 	}
 	void warp(){
 		soundManager.playSE("warp");
-		GameObject curtainobj = Instantiate(Resources.Load<GameObject>("Prefab/System/Curtain")) as GameObject;
+		GameObject curtainobj = Instantiate(Resources.Load<GameObject>("Prefab/System/Curtain"));
 		// A warp skips the sound choice, object change and item removal that move does, and goes
 		// straight to the curtain.
 		curtainobj.GetComponent<curtainManager>().init(this.gameObject,"actionmove","Loading ...",Color.black,1.0f);
@@ -549,7 +549,7 @@ public class eventManager : MonoBehaviour {
 		gameManager.playData.addBagItemData(data0);
 		soundManager.stopBGM();
 		soundManager.playSE("getrare");		
-		GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+		GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 		obj.GetComponent<UIDialog>().init("ITEM",string.Empty,string.Empty,this.gameObject,string.Empty,string.Empty,data0);
 
 		if(drivingevent.delitem1!= string.Empty || drivingevent.delitem2!= string.Empty){
@@ -588,7 +588,7 @@ public class eventManager : MonoBehaviour {
 			gameManager.playData.deleteItemData(item);
 		}else{
 			soundManager.playSE("error");
-			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 			obj.GetComponent<UIDialog>().init("OKONLY",string.Empty,dataManager.findLocalText("noeventitem1")+dataManager.findItemDB(drivingevent.needitem1).getName()+dataManager.findLocalText("noeventitem2"),null,string.Empty,string.Empty,null);
 		}
 	}
@@ -615,7 +615,7 @@ public class eventManager : MonoBehaviour {
 			gameManager.playData.progressEvent(drivingevent.eventid);
 		}else{
 			soundManager.playSE("error");
-			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 			obj.GetComponent<UIDialog>().init("OKONLY",string.Empty,dataManager.findLocalText("noeventitem1")+dataManager.findItemDB(drivingevent.needitem1).getName()+dataManager.findLocalText("noeventitem2"),null,string.Empty,string.Empty,null);
 		}
 
@@ -649,7 +649,7 @@ public class eventManager : MonoBehaviour {
 	void actionget(){
 		soundManager.playSE(drivingevent.se);
 		if(drivingevent.obj2 != string.Empty && drivingevent.searchname != string.Empty){
-			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/"+drivingevent.obj2)) as GameObject;
+			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/"+drivingevent.obj2));
 			// searchname must name an object in the scene.
 			GameObject target = GameObject.Find(drivingevent.searchname).gameObject;
 			obj.transform.SetParent(target.transform.parent);
@@ -669,7 +669,7 @@ public class eventManager : MonoBehaviour {
 		gameManager.playData.addBagItemData(data0);
 		soundManager.stopBGM();
 		soundManager.playSE("getrare");		
-		GameObject obj2 = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+		GameObject obj2 = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 		obj2.GetComponent<UIDialog>().init("ITEM",string.Empty,string.Empty,this.gameObject,string.Empty,string.Empty,data0);
 		gameManager.playData.progressEvent(drivingevent.eventid);
 
@@ -680,7 +680,7 @@ public class eventManager : MonoBehaviour {
 	IEnumerator finishTalk(string alert =""){
 		yield return new WaitForSeconds(gameManager.getWaitTime(0f));
 		if(alert != string.Empty){
-			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 			obj.GetComponent<UIDialog>().init("OKONLY",string.Empty,dataManager.findLocalText(alert),null,string.Empty,string.Empty,null);
 			
 		}
@@ -730,7 +730,7 @@ public class eventManager : MonoBehaviour {
 		if(drivingevent.obj2 != string.Empty && drivingevent.searchname != string.Empty){
 			GameObject target = GameObject.Find(drivingevent.searchname).gameObject;
 			if(drivingevent.obj2 != string.Empty && drivingevent.obj2 != "DESTROY"){
-				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/"+drivingevent.obj2)) as GameObject;
+				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/"+drivingevent.obj2));
 				obj.transform.SetParent(target.transform.parent);
 				obj.transform.position = target.transform.position;
 				obj.transform.eulerAngles = target.transform.eulerAngles;
@@ -785,7 +785,7 @@ public class eventManager : MonoBehaviour {
 
 	public void adskip_chest(){
 		soundManager.playSE("error");
-		GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+		GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 		obj.GetComponent<UIDialog>().init("OKONLY",string.Empty,dataManager.findLocalText("errormovie0"),null,string.Empty,string.Empty,null);
 		// Shows the error and then opens the chest the same way as declining.
 		actionnoopenchest();
@@ -793,7 +793,7 @@ public class eventManager : MonoBehaviour {
 	
 	public void adfail_chest(){
 		soundManager.playSE("error");
-		GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog")) as GameObject;
+		GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 		obj.GetComponent<UIDialog>().init("OKONLY",string.Empty,dataManager.findLocalText("errormovie1"),null,string.Empty,string.Empty,null);
 		actionnoopenchest();
 	}

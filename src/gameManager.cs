@@ -529,7 +529,7 @@ public class gameManager : MonoBehaviour {
 	/// </summary>
 	static public GameObject setUI(GameObject instanceObj,string name=null){
 		GameObject addObj;
-		addObj = Instantiate (instanceObj) as GameObject;
+		addObj = Instantiate (instanceObj);
 		if (name != null) {
 			addObj.name = name;
 		}

@@ -23,9 +23,9 @@ public class soundManager : MonoBehaviour {
 
 		// The music object is created on first use in a scene and then reused.
 		if (ObjBGM == null) {
-			ObjBGM = Instantiate (Resources.Load<GameObject> ("Prefab/System/BGM")) as GameObject;
+			ObjBGM = Instantiate (Resources.Load<GameObject> ("Prefab/System/BGM"));
 		}
-		AudioClip sound = Resources.Load<AudioClip> ("Sound/bgm/" + bgmname) as AudioClip;
+		AudioClip sound = Resources.Load<AudioClip> ("Sound/bgm/" + bgmname);
 
 		// An empty name loads no clip and logs no warning; playback then continues with no clip,
 		// which stops the music.
@@ -66,9 +66,9 @@ public class soundManager : MonoBehaviour {
 		float volume = gameManager.systemData.se * 0.01f;
 		ObjSE = Resources.Load<GameObject> ("Prefab/System/SE");
 		ObjSE.GetComponent<AudioSource> ().volume = volume;
-		GameObject playObj = Instantiate (ObjSE) as GameObject;
+		GameObject playObj = Instantiate (ObjSE);
 
-		AudioClip sound = Resources.Load<AudioClip> ("Sound/se/" + sename) as AudioClip;
+		AudioClip sound = Resources.Load<AudioClip> ("Sound/se/" + sename);
 		playObj.GetComponent<AudioSource> ().clip = sound;
 		playObj.GetComponent<AudioSource> ().Play ();
 

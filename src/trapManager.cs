@@ -428,14 +428,14 @@ public class trapManager : MonoBehaviour
 				int lv=GetComponent<dungeonManager>().dungeondata.lv;
 				
 				CharData mimic=dataManager.findCharDB("Mimic0");
-				// (int)Random.Range(0,3)*2 gives a direction of 0, 2 or 4. The same call is
+				// Random.Range(0,3)*2 gives a direction of 0, 2 or 4. The same call is
 				// repeated for setDirect, so the two draws can differ.
-				mimic.init(x,y,(int)Random.Range(0,3)*2,lv);
+				mimic.init(x,y,Random.Range(0,3)*2,lv);
 				
 				mimic.setType("ENEMY");
 				mimic.setLocationX(x);
 				mimic.setLocationY(y);
-				mimic.setDirect((int)Random.Range(0,3)*2);
+				mimic.setDirect(Random.Range(0,3)*2);
 				mimic.isboot=true;
 				
 				gameManager.playData.activechardata.Add(mimic);
