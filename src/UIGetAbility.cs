@@ -63,8 +63,7 @@ public class UIGetAbility : MonoBehaviour{
 
 				for(int j = 0; j < abilitynum; j++){
 					slot.transform.Find("Star").GetComponent<Text>().text += "★";
-					string name = "<" + abilitydata[i].getNameskill(j, true) + ">";
-					slot.transform.Find("Cap" + j).GetComponent<Text>().text = name;
+					slot.transform.Find("Cap" + j).GetComponent<Text>().text = "<" + abilitydata[i].getNameskill(j, true) + ">";
 					slot.transform.Find("Cap" + j).GetComponent<Text>().color = abilitydata[i].getNameColor(j);
 					slot.transform.Find("Text" + j).GetComponent<Text>().text = abilitydata[i].getInfo(j);
 				}

@@ -635,7 +635,6 @@ public class UIItem : MonoBehaviour {
 			//鍛錬情報
 			List<Modifing> modifys = data.getModifyAll();
 			int modifynum = 0;
-			modifynum = 0;
 			// Only the first 7 modifications get a row. The second loop clears the rows from
 			// modifynum on, so with more than 7 modifications the two sets of rows must stay in
 			// step with the modifyinfo length.

@@ -787,8 +787,7 @@ public class UIPlayer : MonoBehaviour
                 wVec3.y *= size;
                 obj.transform.Find("HPBar").GetComponent<RectTransform>().localScale = wVec3;
 
-                GameObject mb = cdata.getLink3DObj();
-                Vector2 position = RectTransformUtility.WorldToScreenPoint(Camera.main, mb.transform.position);
+                Vector2 position = RectTransformUtility.WorldToScreenPoint(Camera.main, cdata.getLink3DObj().transform.position);
                 // The label is placed 16 pixels above the character's screen point and is taken as
                 // an anchored position.
                 position.y += 16;

@@ -292,18 +292,15 @@ public class eventManager : MonoBehaviour {
 			// Fixed chests have no ChestData entry. They get a fresh record at x=-1, y=-1 with
 			// lock level 0, and only these pass their eventid to startTrap.
 			ChestData chest = new ChestData();
-			int xx = -1;
-			int yy = -1;
-			chest.x = xx;
-			chest.y = yy;
+			chest.x = -1;
+			chest.y = -1;
 			chest.locklevel = 0;
 			GameObject target = GameObject.Find(eventdata.obj+"("+eventdata.eventid+")");
 			StartCoroutine(gameManager.mainManager.GetComponent<trapManager>().startTrap(chest,target,false,eventdata.eventid,false));
 		}
 
 		if(eventdata.category=="CHESTRANDOM"){
-			int index = eventdata.chestno;
-			ChestData chest = gameManager.playData.chestdata[index];
+			ChestData chest = gameManager.playData.chestdata[eventdata.chestno];
 			// The object name joins eventid and chestno with no separator. eventid "E1" and
 			// chestno 2 give obj(E12).
 			GameObject target = GameObject.Find(eventdata.obj+"("+eventdata.eventid+eventdata.chestno+")");
@@ -774,8 +771,7 @@ public class eventManager : MonoBehaviour {
         }
 
 	public void adsuccess_chest(){
-		int index = drivingevent.chestno;
-		ChestData chest = gameManager.playData.chestdata[index];
+		ChestData chest = gameManager.playData.chestdata[drivingevent.chestno];
 		// Has to build the same name as the CHESTRANDOM branch so it finds the same chest object.
 		GameObject target = GameObject.Find(drivingevent.obj+"("+drivingevent.eventid+drivingevent.chestno+")");
 		// The last argument is true only on this path, which is reached when the chest is opened
@@ -806,8 +802,7 @@ public class eventManager : MonoBehaviour {
 	}
 
 	void actionnoopenchest(){
-		int index = drivingevent.chestno;
-		ChestData chest = gameManager.playData.chestdata[index];
+		ChestData chest = gameManager.playData.chestdata[drivingevent.chestno];
 		// A declined or failed movie sets the chest trap to NOMOVIE before opening, so startTrap
 		// opens it on that path.
 		chest.trap = "NOMOVIE";

@@ -512,11 +512,7 @@ public class gameManager : MonoBehaviour {
 	/// Shows the notice for four seconds, or two in fast mode, then loads the Title scene.
 	/// </summary>
 	IEnumerator showTitle(){
-		float waittime;
-
-		waittime = 4.0f;
-
-		yield return new WaitForSeconds (getWaitTime(waittime));
+		yield return new WaitForSeconds (getWaitTime(4.0f));
 		SceneManager.LoadScene ("Title");
 	}
 
