@@ -188,11 +188,11 @@ public class CharData {
 		}
 	}
 
-	//状態異常：a は命中率(%、100以上で必中)、b はターン数
-	public void attackStatus (string status, int a, int b, int level, CharData attacker) {
-		if (Random.Range (0, 100) < a) {
+	//状態異常：hitrate は命中率(%、100以上で必中)、turns はターン数
+	public void attackStatus (string status, int hitrate, int turns, int level, CharData attacker) {
+		if (Random.Range (0, 100) < hitrate) {
 			this.status [status] = level;
-			statusturn [status] = b;
+			statusturn [status] = turns;
 		}
 	}
 	public int getStatusLevel (string status) {

@@ -164,8 +164,8 @@ public class UIDungeon : MonoBehaviour
         herodata.setLocationY(data.posy);
 
         soundManager.playSE("move");
-        GameObject obj2 = Instantiate(Resources.Load<GameObject>("Prefab/System/Curtain"));
-        obj2.GetComponent<curtainManager>().init(gameObject, "actionmove", "Loading ...",Color.black, 1f);
+        GameObject curtain = Instantiate(Resources.Load<GameObject>("Prefab/System/Curtain"));
+        curtain.GetComponent<curtainManager>().init(gameObject, "actionmove", "Loading ...",Color.black, 1f);
 
 
     }

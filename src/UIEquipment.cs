@@ -141,8 +141,8 @@ public class UIEquipment : MonoBehaviour
         else
         {
             soundManager.playSE("error");
-            GameObject obj2 = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
-            obj2.GetComponent<UIDialog>().init("OKONLY", string.Empty, dataManager.findLocalText("noitem"));
+            GameObject dialog = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
+            dialog.GetComponent<UIDialog>().init("OKONLY", string.Empty, dataManager.findLocalText("noitem"));
         }
 
 
@@ -180,8 +180,8 @@ public class UIEquipment : MonoBehaviour
         if (gameManager.playData.getHeroData().getSkill().Count < 1)
         {
             soundManager.playSE("error");
-            GameObject obj2 = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
-            obj2.GetComponent<UIDialog>().init("OKONLY", string.Empty, dataManager.findLocalText("noskill"));
+            GameObject dialog = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
+            dialog.GetComponent<UIDialog>().init("OKONLY", string.Empty, dataManager.findLocalText("noskill"));
             return;
         }
 

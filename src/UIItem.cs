@@ -790,7 +790,7 @@ public class UIItem : MonoBehaviour {
 		}
 		//帰還ならワープ不可の場合は不可
 		if(useskill.getSkillType(0) == "RETURN"){
-			bool isTown = false;
+			bool isEnemyNear = false;
 			int x = herodata.getLocationX();
 			int y = herodata.getLocationY();
 			dungeonManager manager = gameManager.mainManager.GetComponent<dungeonManager>();
@@ -800,11 +800,11 @@ public class UIItem : MonoBehaviour {
 				for(int j = y - 2; j < y + 3; j ++){
 					CharData mapdata = manager.getMapChar(i,j);
 					if(mapdata != null && mapdata.getTeamNo() != herodata.getTeamNo()){
-						isTown = true;
+						isEnemyNear = true;
 					}
 				}
 			}
-			if(isTown){
+			if(isEnemyNear){
 				soundManager.playSE("error");
 				GameObject inst = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 				inst.GetComponent<UIDialog>().init("OKONLY",string.Empty,dataManager.findLocalText("cantreturn"),null,string.Empty,string.Empty,null,true);

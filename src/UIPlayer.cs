@@ -741,7 +741,7 @@ public class UIPlayer : MonoBehaviour
         dungeonname.text = dm.dungeondata.getName() + dm.dungeondata.getFloor();
         gameManager.mainManager.GetComponent<dungeonManager>().playerobj.GetComponent<ObjControler>().setSquare(true);
         
-        GameObject clone = gameManager.mainManager.GetComponent<dungeonManager>().playerobj.GetComponent<ObjControler>().nameview;
+        GameObject nameview = gameManager.mainManager.GetComponent<dungeonManager>().playerobj.GetComponent<ObjControler>().nameview;
         GameObject parent = gameManager.mainManager.GetComponent<dungeonManager>().playerobj.GetComponent<ObjControler>().statusbox;
         // The list is replaced on every call; hideBlockinfo needs a prior showBlockinfo or
         // showstatus is null.
@@ -754,7 +754,7 @@ public class UIPlayer : MonoBehaviour
         for (int i = 0; i < gameManager.playData.activechardata.Count;i++){
             CharData cdata = gameManager.playData.activechardata[i];
             if (cdata.getID() != "Hero"){
-                GameObject obj = Instantiate(clone);
+                GameObject obj = Instantiate(nameview);
                 obj.transform.SetParent(parent.transform);
                 showstatus.Add(obj);
 

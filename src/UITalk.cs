@@ -300,17 +300,17 @@ public class UITalk : MonoBehaviour
         // init returns false when there is nothing to list. In that case the talk dialog stays
         // open and an error dialog is shown.
         GameObject obj = gameManager.setUI(gameManager.mainManager.GetComponent<dungeonManager>().UIItem);
-        bool count = false;
+        bool hasitem = false;
         if (mode == "PEDDLER0")
         {
-            count = obj.GetComponent<UIItem>().init("SELLPEDDLER0", string.Empty, null);
+            hasitem = obj.GetComponent<UIItem>().init("SELLPEDDLER0", string.Empty, null);
         }
         else
         {
-            count = obj.GetComponent<UIItem>().init("SELL", string.Empty, null);
+            hasitem = obj.GetComponent<UIItem>().init("SELL", string.Empty, null);
         }
 
-        if (count)
+        if (hasitem)
         {
             soundManager.playSE("click");
             gameManager.deleteUI(gameObject);
@@ -319,20 +319,20 @@ public class UITalk : MonoBehaviour
         {
             soundManager.playSE("error");
             //prefabロード
-            GameObject objmodify = (GameObject)Instantiate(Resources.Load("Prefab/System/UIDialog"));
-            objmodify.GetComponent<UIDialog>().init("OKONLY", string.Empty, dataManager.findLocalText("noitem"), null, string.Empty, string.Empty, null, true);
+            GameObject dialog = (GameObject)Instantiate(Resources.Load("Prefab/System/UIDialog"));
+            dialog.GetComponent<UIDialog>().init("OKONLY", string.Empty, dataManager.findLocalText("noitem"), null, string.Empty, string.Empty, null, true);
         }
     }
 
     public void modify()
     {
         GameObject obj = gameManager.setUI(gameManager.mainManager.GetComponent<dungeonManager>().UIItem);
-        bool count = obj.GetComponent<UIItem>().init("MODIFY", string.Empty, null);
+        bool hasitem = obj.GetComponent<UIItem>().init("MODIFY", string.Empty, null);
         // Page and slot selection start from the first entry each time the modify list opens.
         gameManager.selectpage = 0;
         gameManager.selectslot = 0;
 
-        if (count)
+        if (hasitem)
         {
             soundManager.playSE("click");
             gameManager.deleteUI(gameObject);
@@ -341,8 +341,8 @@ public class UITalk : MonoBehaviour
         {
             soundManager.playSE("error");
             //prefabロード
-            GameObject objmodify = (GameObject)Instantiate(Resources.Load("Prefab/System/UIDialog"));
-            objmodify.GetComponent<UIDialog>().init("OKONLY", string.Empty, dataManager.findLocalText("nobleedableitem"), null, string.Empty, string.Empty, null, true);
+            GameObject dialog = (GameObject)Instantiate(Resources.Load("Prefab/System/UIDialog"));
+            dialog.GetComponent<UIDialog>().init("OKONLY", string.Empty, dataManager.findLocalText("nobleedableitem"), null, string.Empty, string.Empty, null, true);
         }
     }
 
@@ -537,8 +537,8 @@ public class UITalk : MonoBehaviour
     {//預ける
 
         GameObject obj = gameManager.setUI(gameManager.mainManager.GetComponent<dungeonManager>().UIItem);
-        bool count = obj.GetComponent<UIItem>().init("INITEM", string.Empty, null);
-        if (count)
+        bool hasitem = obj.GetComponent<UIItem>().init("INITEM", string.Empty, null);
+        if (hasitem)
         {
             soundManager.playSE("click");
             gameManager.deleteUI(gameObject);
@@ -547,8 +547,8 @@ public class UITalk : MonoBehaviour
         {
             soundManager.playSE("error");
             //prefabロード
-            GameObject objmodify = (GameObject)Instantiate(Resources.Load("Prefab/System/UIDialog"));
-            objmodify.GetComponent<UIDialog>().init("OKONLY", string.Empty, dataManager.findLocalText("noitem"), null, string.Empty, string.Empty, null, true);
+            GameObject dialog = (GameObject)Instantiate(Resources.Load("Prefab/System/UIDialog"));
+            dialog.GetComponent<UIDialog>().init("OKONLY", string.Empty, dataManager.findLocalText("noitem"), null, string.Empty, string.Empty, null, true);
         }
     }
 
@@ -556,8 +556,8 @@ public class UITalk : MonoBehaviour
     {
 
         GameObject obj = gameManager.setUI(gameManager.mainManager.GetComponent<dungeonManager>().UIItem);
-        bool count = obj.GetComponent<UIItem>().init("OUTITEM", string.Empty, null);
-        if (count)
+        bool hasitem = obj.GetComponent<UIItem>().init("OUTITEM", string.Empty, null);
+        if (hasitem)
         {
             soundManager.playSE("click");
             gameManager.deleteUI(gameObject);
@@ -566,8 +566,8 @@ public class UITalk : MonoBehaviour
         {
             soundManager.playSE("error");
             //prefabロード
-            GameObject objmodify = (GameObject)Instantiate(Resources.Load("Prefab/System/UIDialog"));
-            objmodify.GetComponent<UIDialog>().init("OKONLY", string.Empty, dataManager.findLocalText("nodeposititem"), null, string.Empty, string.Empty, null, true);
+            GameObject dialog = (GameObject)Instantiate(Resources.Load("Prefab/System/UIDialog"));
+            dialog.GetComponent<UIDialog>().init("OKONLY", string.Empty, dataManager.findLocalText("nodeposititem"), null, string.Empty, string.Empty, null, true);
         }
 
     }

@@ -259,21 +259,21 @@ public class eventManager : MonoBehaviour {
 		
 		if(eventdata.category=="GET"){
 			bool havekey = false;
-			bool nokey = false;
+			bool havengitem = false;
 			
 			for(int i=0;i<gameManager.playData.bagitemdata.Count;i++){
 				if(gameManager.playData.bagitemdata[i].getItemID() == eventdata.needitem1){
 					havekey = true;
 				}
 				if(gameManager.playData.bagitemdata[i].getItemID() == eventdata.ngitem){
-					nokey = true;
+					havengitem = true;
 				}
 			}
 			
 			// An empty needitem1 or a held needitem1 passes. An empty ngitem or an ngitem not held
 			// passes. Both must pass for the offer.
 			if(eventdata.needitem1 == string.Empty || havekey){
-				if(eventdata.ngitem == string.Empty || !nokey){
+				if(eventdata.ngitem == string.Empty || !havengitem){
 					GameObject obj = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
 					obj.GetComponent<UIDialog>().init("YESNO",eventdata.title[gameManager.language],eventdata.comment2[gameManager.language],this.gameObject,"actionget",string.Empty,null);
 				}else{
@@ -666,8 +666,8 @@ public class eventManager : MonoBehaviour {
 		gameManager.playData.addBagItemData(data0);
 		soundManager.stopBGM();
 		soundManager.playSE("getrare");		
-		GameObject obj2 = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
-		obj2.GetComponent<UIDialog>().init("ITEM",string.Empty,string.Empty,this.gameObject,string.Empty,string.Empty,data0);
+		GameObject dialog = Instantiate(Resources.Load<GameObject>("Prefab/System/UIDialog"));
+		dialog.GetComponent<UIDialog>().init("ITEM",string.Empty,string.Empty,this.gameObject,string.Empty,string.Empty,data0);
 		gameManager.playData.progressEvent(drivingevent.eventid);
 
 	}
